@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum BOSSTYPE
+{
+    PLANT,
+    SPIDER,
+    SLIME,
+    JELLY,
+    FINAL
+
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+public enum DIRECTION {
+	LEFT,
+	RIGHT,
+	NONE
+};
+
+public enum PICKUP {
+	NONE,
+	JUMP1,
+	JUMP2,
+	WAND1,
+	WAND2,
+	WAND3,
+	WAND4,
+	WATER,
+	INFO,
+	XRAY,
+	SHRINK,
+	DASH,
+    INVINCIBLE
+};
+
+public enum BOOLSTATE {
+	TRUE,
+	FALSE,
+	NOTHING
+};
+
+public enum DIRECTIONARROW {
+	NONE,
+	LEFT,
+	RIGHT,
+	DOWN,
+	UP,
+	DOWNLEFT,
+	DOWNRIGHT,
+	UPLEFT,
+	UPRIGHT
+};
+public enum ROOMEFFECT
+{
+    NONE,
+    SHRINK,
+    HALFSIZE
+}
+
+public enum GAMESTATE {
+	MENU_MAIN,
+	MENU_PLAY,
+	MENU_PLAY_CONFIRM,
+	SCROLL_TO_GAME,
+	GAME,
+	OPTIONS,
+	ACHIEVEMENTS,
+    CHALLENGEMODE,
+    SCROLL_TO_CHALLENGE,
+	MENU_ERASE_CONFIRM,
+    CREDITS
+}

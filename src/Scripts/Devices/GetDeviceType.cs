@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class GetDeviceType : MonoBehaviour
+{
+	private enum PHONETYPE{PHONE,TABLET,KINDLE,UNKNOWN};
+	private static PHONETYPE phoneType = PHONETYPE.UNKNOWN;
+	
+	public static float getAdHeight_Landscape(){
+		if (phoneType == PHONETYPE.TABLET) {
+			return 90;
+		} else if (phoneType == PHONETYPE.PHONE) {
+			return 32;
+		} else if(phoneType == PHONETYPE.KINDLE){
+			return 90;
+		} else {
+			getDevice();
+			return getAdHeight_Landscape();
+		}
+	}
+	private static void getDevice(){
+		if (SystemInfo.deviceModel.ToLower ().Contains ("kindle fire")) {
+			phoneType = PHONETYPE.KINDLE;
+		} else if(isPhone()){
+			phoneType = PHONETYPE.PHONE;
+		} else {
+			phoneType = PHONETYPE.TABLET;
+		}
+	}
+	
+	public static float getAdHeight_Portrait(){
+		if (phoneType == PHONETYPE.TABLET) {
+			return 90;
+		} else if (phoneType == PHONETYPE.PHONE) {
+			return 50;
+		} else if(phoneType == PHONETYPE.KINDLE){
+			return 90;
+		} else {
+			getDevice();
+			return getAdHeight_Portrait();
+		}
+	}
+
+	static bool isPhone(){
+		int phoneRot1 = 1;
+		int tabletRot1 = 2;
+		int phoneRot2 = 0;
+		int tabletRot2 = 2;
+		int phoneRot3 = 3;
+		int phoneRot4 = 1;
+		
+		using(AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")){
+			AndroidJavaObject wm = activity.Call<AndroidJavaObject> ("getSystemService", "window");
+			
+			AndroidJavaObject config = activity.Call<AndroidJavaObject>("getResources").Call<AndroidJavaObject>("getConfiguration");
+			int rotation = wm.Call<AndroidJavaObject>("getDefaultDisplay").Call<int>("getRotation");
+			int orientation = config.Get<int>("orientation");
+			
+			if((rotation == phoneRot2 || rotation ==  tabletRot2) && orientation == tabletRot1){
+				return false;
+			} else if((rotation == phoneRot4 || rotation == phoneRot3) && orientation == phoneRot1){
+				return false;
+			} else {
+				return true;
+			}
+		}
+	}
+}

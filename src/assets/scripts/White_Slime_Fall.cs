@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class White_Slime_Fall : MonoBehaviour {
+
+    public bool falling = false;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if (gameObject.GetComponent<Slime_Patrol_Script>().IsSpinning()) return;
+        if (falling) return;
+
+        RaycastHit playerHit;
+        RaycastHit stopHit;
+
+        //Ray down to find player
+        if (Physics.Raycast(gameObject.transform.position, new Vector3(0, -1, 0), out playerHit, 100, 1 << LayerMask.NameToLayer("Player")))
+        {
+            //Ray to see if there is a platform in the way
+            if (Physics.Raycast(gameObject.transform.position, new Vector3(0, -1, 0), out stopHit, 100, 1 << LayerMask.NameToLayer("Physics_Stop")))
+            {
+                if (playerHit.distance < stopHit.distance)
+                {
+                    falling = true;
+                    gameObject.transform.eulerAngles = new Vector3(0, 0, 0);
+                    gameObject.GetComponent<Slime_Patrol_Script>().SetDirectionToSpin(playerHit.point);
+                    gameObject.GetComponent<Slime_Patrol_Script>().SetSpinning();
+                }
+            }
+		}
+
+	}
+}
