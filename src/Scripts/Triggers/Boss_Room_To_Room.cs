@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Boss_Room_To_Room : Room_To_Room
+{
+}
