@@ -75,6 +75,7 @@ public class Game_Data : MonoBehaviour
 	private string popupText = string.Empty;
 	private string waitForText = string.Empty;
 	public string achievementDevText = string.Empty;
+	public string connectionCheckUri = "http://google.com";
 
 	public void SetShowAds(bool setads)
 	{
@@ -815,7 +816,7 @@ public class Game_Data : MonoBehaviour
 	
 	private bool HasConnection()
 	{
-		string result = GetHtmlFromUri("http://google.com");
+		string result = GetHtmlFromUri(connectionCheckUri);
 		
 		if (result == string.Empty)
 			return false;

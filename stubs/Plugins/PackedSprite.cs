@@ -12,6 +12,7 @@ public class PackedSprite : MonoBehaviour
 		public float length = 0.5f;
 		public bool loop;
 		public string next = string.Empty;
+		public bool deactivateAtEnd;
 	}
 
 	public List<SpriteAnim> animations = new List<SpriteAnim>();
@@ -65,5 +66,6 @@ public class PackedSprite : MonoBehaviour
 		if (elapsed < current.length) return;
 		if (current.next != string.Empty) PlayAnim(current.next);
 		else animating = false;
+		if (!animating && current.deactivateAtEnd) gameObject.SetActive(false);
 	}
 }
