@@ -154,6 +154,7 @@ public static class Scenes
 		ui.jumpButton = Key("JumpButton", root, x + 6f, -4f, Interface_Controls.CONTROLTYPE.JUMP);
 
 		InfoBook book = Control("InfoBook", root, x + 4f, 4f, Interface_Controls.CONTROLTYPE.BOOK, 1f).gameObject.AddComponent<InfoBook>();
+		Make.Label(book.gameObject, "info book");
 		Make.Art(book.gameObject);
 		book.centerPos = Make.Obj("BookCenter", root, x, 0, -1);
 		book.theFlash = Make.Obj("BookFlash", root, x, 0, -1);

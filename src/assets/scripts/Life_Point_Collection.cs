@@ -5,6 +5,11 @@ public class Life_Point_Collection : MonoBehaviour
 	public GameObject[] hearts;
 	private int health;
 
+	void Awake()
+	{
+		health = hearts.Length;
+	}
+
 	public void Reset()
 	{
 		health = hearts.Length;
