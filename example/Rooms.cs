@@ -27,7 +27,9 @@ public static partial class Rooms
 	static GameObject Room(string name, float x, float y, float width = 14f, bool boss = false)
 	{
 		GameObject room = Make.Obj(name, null, x, y);
-		room.AddComponent<Room_Info>().bossRoom = boss;
+		Room_Info info = room.AddComponent<Room_Info>();
+		info.bossRoom = boss;
+		info.cameraSize = Mathf.Max(5f, (width + 2f) / 2f / 1.3333f);
 		Make.Brick(room, x, y - 4.5f, width, 1f);
 		Make.Brick(room, x - width / 2f - 0.5f, y, 1f, 10f);
 		Make.Brick(room, x + width / 2f + 0.5f, y, 1f, 10f);
@@ -216,38 +218,39 @@ public static partial class Rooms
 	static void A2()
 	{
 		float x = 300, y = 0;
-		GameObject room = Room("ROOM_A2", x, y, 30f);
-		Door<Room_To_Room>("DOOR_TO_A1", room, x - 14.5f, y - 3f, "ROOM_A1", "DOOR_TO_A2", Room_To_Room.DIRECTION.LEFT);
-		Door<Room_To_Room>("DOOR_TO_A3", room, x + 14.5f, y - 3f, "ROOM_A3", "DOOR_TO_A2", Room_To_Room.DIRECTION.RIGHT);
+		GameObject room = Room("ROOM_A2", x, y, 44f);
+		Door<Room_To_Room>("DOOR_TO_A1", room, x - 21.5f, y - 3f, "ROOM_A1", "DOOR_TO_A2", Room_To_Room.DIRECTION.LEFT);
+		Door<Room_To_Room>("DOOR_TO_A3", room, x + 21.5f, y - 3f, "ROOM_A3", "DOOR_TO_A2", Room_To_Room.DIRECTION.RIGHT);
 
-		Spot("START_SLIMES", room, x - 12f, y - 3.5f);
-		Marker(room, x - 10f, y - 4.5f, -1f);
-		Marker(room, x - 6f, y - 4.5f, 1f);
-		Slime("GreenSlime", room, x - 8f, y - 3.75f, 1, false);
-		Make.Brick(room, x - 5f, y - 3f, 0.5f, 2f);
-		Marker(room, x - 4f, y - 4.5f, -1f);
-		Marker(room, x, y - 4.5f, 1f);
-		Slime("RedSlime", room, x - 2f, y - 3.75f, 2, true);
-		Make.Brick(room, x + 1f, y - 3f, 0.5f, 2f);
+		Spot("START_SLIMES", room, x - 11f, y - 3.5f);
+		Marker(room, x - 8f, y - 4.5f, -1f);
+		Marker(room, x - 4f, y - 4.5f, 1f);
+		Slime("GreenSlime", room, x - 6f, y - 3.75f, 1, false);
+		Make.Brick(room, x - 2.5f, y - 3f, 0.5f, 2f);
+		Spot("START_RED", room, x - 1.5f, y - 3.5f);
+		Marker(room, x - 1f, y - 4.5f, -1f);
+		Marker(room, x + 3f, y - 4.5f, 1f);
+		Slime("RedSlime", room, x + 1f, y - 3.75f, 2, true);
+		Make.Brick(room, x + 4.5f, y - 3f, 0.5f, 2f);
 
-		Spot("START_FALLING", room, x + 2f, y - 3.5f);
-		Make.Brick(room, x + 5f, y + 2f, 6f, 0.5f);
-		Marker(room, x + 2.5f, y + 2f, -1f, SNAPAXIS.BOTTOM_TO_BOTTOM).transform.localScale = new Vector3(0.2f, 0.5f, 1f);
-		Marker(room, x + 7.5f, y + 2f, 1f, SNAPAXIS.BOTTOM_TO_BOTTOM).transform.localScale = new Vector3(0.2f, 0.5f, 1f);
-		Slime("WhiteSlime", room, x + 4f, y + 1.5f, 4, true).gameObject.AddComponent<White_Slime_Fall>();
-		Slime("BlueSlime", room, x + 6.5f, y + 1.5f, 3, true).gameObject.AddComponent<Blue_Slime_Fall>();
-		Make.Brick(room, x + 8.5f, y - 3f, 0.5f, 2f);
+		Spot("START_FALLING", room, x + 5.5f, y - 3.5f);
+		Make.Brick(room, x + 9f, y + 2f, 6f, 0.5f);
+		Marker(room, x + 6f, y + 2f, -1f, SNAPAXIS.BOTTOM_TO_BOTTOM).transform.localScale = new Vector3(0.2f, 0.5f, 1f);
+		Marker(room, x + 12f, y + 2f, 1f, SNAPAXIS.BOTTOM_TO_BOTTOM).transform.localScale = new Vector3(0.2f, 0.5f, 1f);
+		Slime("WhiteSlime", room, x + 8f, y + 1.5f, 4, true).gameObject.AddComponent<White_Slime_Fall>();
+		Slime("BlueSlime", room, x + 11f, y + 1.5f, 3, true).gameObject.AddComponent<Blue_Slime_Fall>();
+		Make.Brick(room, x + 13f, y - 3f, 0.5f, 2f);
 
-		Spot("START_PLANTS", room, x + 9.5f, y - 3.5f);
-		GreenPlant_EnemyBullet green = Bullet<GreenPlant_EnemyBullet>(room, x + 11f, y + 3.5f);
+		Spot("START_PLANTS", room, x + 14f, y - 3.5f);
+		GreenPlant_EnemyBullet green = Bullet<GreenPlant_EnemyBullet>(room, x + 16f, y - 3f);
 		WireBullet(green);
-		Plant("GreenPlant", room, x + 11f, y + 4f, 1, new Vector2(0, -1), green.gameObject).knockBack = new Vector2(1, 1);
-		Exploding_EnemyBullet exploding = Bullet<Exploding_EnemyBullet>(room, x + 12.5f, y + 3.5f);
+		Plant("GreenPlant", room, x + 16f, y - 3.6f, 1, new Vector2(0, 1), green.gameObject).knockBack = new Vector2(-1, 1);
+		Exploding_EnemyBullet exploding = Bullet<Exploding_EnemyBullet>(room, x + 18f, y - 3f);
 		WireBullet(exploding);
-		Plant("RedPlant", room, x + 12.5f, y + 4f, 2, new Vector2(0, -1), exploding.gameObject).initialDelay = 0.5f;
-		NonExploding_EnemyBullet plain = Bullet<NonExploding_EnemyBullet>(room, x + 13.5f, y + 3.5f);
+		Plant("RedPlant", room, x + 18f, y - 3.6f, 2, new Vector2(0, 1), exploding.gameObject).initialDelay = 0.5f;
+		NonExploding_EnemyBullet plain = Bullet<NonExploding_EnemyBullet>(room, x + 20f, y + 3.5f);
 		WireBullet(plain);
-		Plant("WhitePlant", room, x + 13.5f, y + 4f, 4, new Vector2(0, -1), plain.gameObject).initialDelay = 1f;
+		Plant("WhitePlant", room, x + 20f, y + 4f, 4, new Vector2(0, -1), plain.gameObject).initialDelay = 1f;
 	}
 
 	static JellyBounce Jelly(string name, GameObject room, float x, float y, int level)

@@ -7,7 +7,7 @@ using UnityEngine;
 public static class Scenes
 {
 	// The interface camera looks at its own part of the world, away from the rooms and the menu.
-	public const float InterfaceX = 1000f;
+	public const float InterfaceX = 1000.5f;
 
 	public static void Register()
 	{

@@ -283,11 +283,16 @@ namespace UnityEngine
 					{
 						body.transform.position += new Vector3(0f, pushY, 0f);
 						if (body.velocity.y * pushY < 0f) body.velocity = new Vector3(body.velocity.x, 0f, body.velocity.z);
+						// Sliding on it: friction, the two materials' dynamic friction averaged.
+						float slow = (Friction(c) + Friction(other)) / 2f * gravity.magnitude * dt;
+						body.velocity = new Vector3(Math.Abs(body.velocity.x) <= slow ? 0f : body.velocity.x - Math.Sign(body.velocity.x) * slow, body.velocity.y, body.velocity.z);
 					}
 				}
 			}
 			Contacts(AllColliders());
 		}
+
+		static float Friction(Collider c) { return c is BoxCollider box ? box.material.dynamicFriction : 0.6f; }
 
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
