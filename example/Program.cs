@@ -124,14 +124,14 @@ public static class Program
 
 	static void Show()
 	{
-		Console.WriteLine("== frame " + Time.frameCount + ", level " + Application.loadedLevelName + ", camera " + (Camera.main ? Camera.main.transform.position.ToString() : "none"));
+		Console.WriteLine("== frame " + Time.frameCount + ", level " + Application.loadedLevelName + ", camera " + (Camera.main ? Camera.main.transform.position + ", volume " + Camera.main.GetComponent<AudioSource>().volume : "none"));
 		GameObject data = GameObject.Find("GAME_DATA");
 		Controls player = data == null ? null : data.GetComponent<Game_Data>().thePlayer;
 		if (player)
 		{
 			Console.WriteLine("room " + player.currentRoom.name.Replace("(Clone)", "") + ", door " + player.currentDoor.name);
 			PackedSprite.SpriteAnim anim = player.playerSprite.GetCurAnim();
-			Console.WriteLine("player " + player.transform.position + ", velocity " + player.rigidbody.velocity + ", animation " + (anim == null ? "none" : anim.name));
+			Console.WriteLine("player " + player.transform.position + ", scale " + player.transform.localScale + ", velocity " + player.rigidbody.velocity + ", animation " + (anim == null ? "none" : anim.name));
 		}
 		foreach (GameObject go in Host.SceneObjects)
 		{

@@ -98,6 +98,7 @@ public static class Scenes
 		Fireball_Script script = fireball.AddComponent<Fireball_Script>();
 		script.mySprite = Make.SpriteChild("FireballSprite", fireball,
 			("Shoot_Level1", 0.3f, true, ""), ("Shoot_Level2", 0.3f, true, ""), ("Shoot_Level3", 0.3f, true, ""), ("Shoot_Level4", 0.3f, true, ""));
+		Make.Label(script.mySprite.gameObject, "fireball");
 		script.deathParticles = Make.Particles("FireballDeath", fireball, 0.3f, false, false);
 		controls.Fireball_Prefab = fireball;
 		return controls;

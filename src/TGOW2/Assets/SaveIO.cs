@@ -633,9 +633,6 @@ public class SaveIO : MonoBehaviour
 			if (gameData == null) {
 				return;
 			}
-			if (gameData.thePlayer == null) {
-				return;
-			}
 			
 			if (gameData.inChallengeMode) {
 				return;
@@ -791,7 +788,7 @@ public class SaveIO : MonoBehaviour
 			}
 			theData += "\nEnd_AchievementList";
 			
-			if (!gameData.GetShowAds ()) {
+			if (gameData.HasPaidForAds ()) {
 				theData += "\nHide-Ads";
 			}
 			gameData.fileIO.SaveData (FileName, theData);

@@ -7,7 +7,7 @@ public class Menu : MonoBehaviour {
 	//One screen per menu state
 	public GameObject mainMenu, playMenu, playConfirmMenu, optionsMenu, achievementMenu, eraseConfirmMenu, creditMenu;
 	public float CameraSize = 5f;
-	public float scrollSpeed = 40f;
+	public float scrollSpeed = 100f;
 
 	public TextMesh[] saveSlotTexts;
 	public TextMesh achievementText;
