@@ -104,6 +104,20 @@ public class Interface_Controls : MonoBehaviour
         }
     }
 
+    //A held arrow or shrink keeps pressing, as a held key does
+    void LateUpdate()
+    {
+        if (!touchHeld)
+            return;
+
+        if (myControl == CONTROLTYPE.LEFT)
+            gameData.moveDir = -1;
+        else if (myControl == CONTROLTYPE.RIGHT)
+            gameData.moveDir = 1;
+        else if (myControl == CONTROLTYPE.SHRINK)
+            gameData.ShrinkButton(true);
+    }
+
     void OnTouchDown()
     {
         ButtonTouched(true);
