@@ -7,7 +7,8 @@ public static class MenuScreens
 
 	static GameObject Screen(string name, float x, string title)
 	{
-		GameObject screen = Make.Obj(name, menu.gameObject, x, 0, 0);
+		// The screen marks where the camera stands for it, at the camera's depth.
+		GameObject screen = Make.Obj(name, menu.gameObject, x, 0, -10);
 		screen.transform.localScale = new Vector3(13.33f, 10f, 1f);
 		Make.Label(Make.Obj(name + "Title", menu.gameObject, x, 4f), title);
 		return screen;

@@ -136,7 +136,8 @@ public static partial class Rooms
 		Spot("INTRO_DOOR", room, x - 6f, y - 3.5f);
 		Story(room, "Story_Welcome", x - 4.5f, y - 3f, "Room1_Welcome");
 		Story(room, "Story_Shock", x - 3f, y - 3f, "Room1_Shock", StoryTrigger.TriggerObject.Player, StoryTrigger.TriggerNeeded.Fireball1_NotHave);
-		Story(room, "Story_Fireball", x - 3f, y + 2f, "Room1_Fireball", StoryTrigger.TriggerObject.Fireball);
+		Story(room, "Story_Fireball", x - 6.8f, y - 3f, "Room1_Fireball", StoryTrigger.TriggerObject.Fireball);
+		Spot("START_PICKUPS", room, x - 2f, y - 3.5f);
 		Pickup(room, x - 1f, y - 3.3f, PICKUP.INFO);
 		Pickup(room, x + 1f, y - 3.3f, PICKUP.XRAY);
 
@@ -144,6 +145,7 @@ public static partial class Rooms
 		HiddenArea_Trigger area = Make.Add<HiddenArea_Trigger>("HiddenArea_Trigger_On", hidden, x + 3f, y - 3f, 1f, 2f);
 		area.cover = Visual("HiddenCover", area.gameObject, "a wall hides something");
 
+		Spot("START_RUNE", room, x + 3.8f, y - 3.5f);
 		Rune(Spot("RUNE_A1", room, x + 4.5f, y - 3.3f), "Rune", x + 4.5f, y - 3.3f, true);
 		Door<Room_To_Room>("DOOR_TO_A2", room, x + 6.5f, y - 3f, "ROOM_A2", "DOOR_TO_A1", Room_To_Room.DIRECTION.RIGHT);
 	}

@@ -135,6 +135,7 @@ public static class Scenes
 		GameObject root = Make.Obj("Interface", null, x, 0, -1);
 		TheInterface ui = root.AddComponent<TheInterface>();
 		ui.pauseButton = Control("PauseButton", root, x + 6f, 4f, Interface_Controls.CONTROLTYPE.PAUSE, 1f).gameObject;
+		Make.Label(ui.pauseButton, "II");
 		ui.speedUp = Control("SpeedUp", root, x, 0.5f, Interface_Controls.CONTROLTYPE.SPEEDUP, 6f).gameObject;
 		ui.speedUp.transform.position += new Vector3(0, 0, 1);
 		ui.flash = Make.Obj("Flash", root, x, 0, -1);
