@@ -266,7 +266,15 @@ public static partial class Rooms
 		return jelly;
 	}
 
-	// Jellies (a green one knocks back, a red one kills), a falling enemy, spikes.
+	// A cage the jellies bounce in and fireballs pass through (not Brick).
+	static void Cage(GameObject room, float x, float y)
+	{
+		Make.Box(Make.Obj("Cage", room, x - 1.25f, y), 0.1f, 2.5f);
+		Make.Box(Make.Obj("Cage", room, x + 1.25f, y), 0.1f, 2.5f);
+		Make.Box(Make.Obj("Cage", room, x, y + 1.25f), 2.5f, 0.1f);
+	}
+
+	// Jellies in cages (a green one knocks back, a red one kills), a falling enemy, spikes.
 	static void A3()
 	{
 		float x = 400, y = 0;
@@ -275,9 +283,10 @@ public static partial class Rooms
 		Door<Room_To_Room>("DOOR_TO_A4", room, x + 14.5f, y - 3f, "ROOM_A4", "DOOR_TO_A3", Room_To_Room.DIRECTION.RIGHT);
 
 		Spot("START_JELLIES", room, x - 12f, y - 3.5f);
-		Make.Brick(room, x - 9f, y + 5f, 12f, 0.5f);
-		Jelly("GreenJelly", room, x - 8f, y, 1).gameObject.AddComponent<GreenJelly_Collision>();
-		JellyBounce red = Jelly("RedJelly", room, x - 6f, y + 2f, 2);
+		Cage(room, x - 9f, y - 2.75f);
+		Jelly("GreenJelly", room, x - 9f, y - 2.75f, 1).gameObject.AddComponent<GreenJelly_Collision>();
+		Cage(room, x - 6f, y - 2.75f);
+		JellyBounce red = Jelly("RedJelly", room, x - 6f, y - 2.75f, 2);
 		Jelly_KillOnContact kill = red.gameObject.AddComponent<Jelly_KillOnContact>();
 		kill.deathParticles = red.deathParticles;
 		kill.mySprite = red.mySprite.gameObject;
@@ -309,15 +318,15 @@ public static partial class Rooms
 
 		Spot("START_WATER", room, x - 12f, y - 3.5f);
 		Make.Add<Water_Script>("Water", room, x - 8f, y - 2f, 5f, 4f);
-		Make.Add<Room8_WaterBarrier>("WaterBarrier", room, x - 5.25f, y - 3f, 0.5f, 2f, false).gameObject.tag = "Brick";
+		Make.Add<Room8_WaterBarrier>("WaterBarrier", room, x - 5.25f, y, 0.5f, 10f, false).gameObject.tag = "Brick";
 		Make.Add<OnlyIfWater>("WaterGift", room, x - 8f, y - 1f, 0.5f, 0.5f).gameObject.AddComponent<TextMesh>().text = "a gift for swimmers";
 		Room11_Barrier notice = Make.Obj("Room11_Barrier", room, x - 4.5f, y).AddComponent<Room11_Barrier>();
 
-		Spot("START_PLATFORM", room, x - 4f, y - 3.5f);
-		MovingPlatform platform = Make.Add<MovingPlatform>("MovingPlatform", room, x - 1f, y - 2.5f, 2f, 0.3f, false);
+		Spot("START_PLATFORM", room, x - 3f, y - 3.5f);
+		MovingPlatform platform = Make.Add<MovingPlatform>("MovingPlatform", room, x - 3f, y - 4.15f, 2f, 0.3f, false);
 		platform.gameObject.layer = Make.PhysicsStopLayer;
 		platform.parentRoom = room;
-		platform.locations = new[] { new Vector3(-1f, -2.5f, 0), new Vector3(2f, -2.5f, 0) };
+		platform.locations = new[] { new Vector3(-3f, -4.15f, 0), new Vector3(1f, -4.15f, 0) };
 		platform.mySpeed = 1f;
 
 		Spot("START_SHRINK", room, x + 3.5f, y - 3.5f);

@@ -37,8 +37,8 @@ public class ControlsTests
 	public void ADoubleTapDashesOnlyWithTheDashSpell()
 	{
 		string keys = "hold right 5\nwait 5\nhold right 30\nshow";
-		Assert.Contains("player (499.3,", Play.From(Play.Slot("ROOM_A4", "START_PLATFORM", "DASH"), keys).Last);
-		Assert.Contains("player (497.7,", Play.From(Play.Slot("ROOM_A4", "START_PLATFORM", ""), keys).Last);
+		Assert.Contains("player (1499.2,", Play.From(Play.Slot("ROOM_A14_PLANTBOSS_FINISHED", "WON", "DASH"), keys).Last);
+		Assert.Contains("player (1497.8,", Play.From(Play.Slot("ROOM_A14_PLANTBOSS_FINISHED", "WON", ""), keys).Last);
 	}
 
 	[Fact]
