@@ -115,22 +115,22 @@ public static partial class Rooms
 		Door<Boss_Room_To_Room>("DOOR_TO_SPIDERBOSS", finished, x + 106.5f, y - 3f, "ROOM_A26_BOSSROOM_SPIDER", "SPIDER_ENTRY", Room_To_Room.DIRECTION.RIGHT);
 		BossBarrier barrier = Barrier(room, x - 10.9f);
 
-		SlimeBoss boss = Make.Obj("SlimeBoss", room, x + 4f, y).AddComponent<SlimeBoss>();
+		SlimeBoss boss = Make.Obj("SlimeBoss", room, x + 4f, y - 3.5f).AddComponent<SlimeBoss>();
 		boss.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
 		boss.gameObject.AddComponent<SphereCollider>().radius = 3.5f;
 		Make.Body(boss.gameObject, true);
 		boss.mySprite = Make.SpriteChild("SlimeBossSprite", boss.gameObject,
 			("StartSuck", 1f, false, "Rest"), ("Rest", 1f, true, ""), ("Sad", 0.5f, false, ""), ("Shoot", 0.5f, false, ""));
 		Make.Label(boss.mySprite.gameObject, "slime boss");
-		boss.myHearts = Scenes.Hearts(boss.gameObject, 4.5f);
+		boss.myHearts = Scenes.Hearts(boss.gameObject, 5f);
 		boss.myLight = Light(room, x, y);
 		boss.mouthPos = Spot("Mouth", room, x + 4f, y + 4.5f);
 		boss.slimeCollection = Spot("SlimeCollection", room, x, y);
 		boss.slimeShootLocations = new[] { new Vector3(-10f, -1.5f, 0), new Vector3(6f, -1.5f, 0) };
 		boss.SlimeEnemy_Prefab = new[] { SpitSlime("SpatGreenSlime", 1, false).gameObject, SpitSlime("SpatRedSlime", 2, true).gameObject, SpitSlime("SpatWhiteSlime", 4, true).gameObject };
 		boss.SlimeEnemy_Prefab[2].AddComponent<White_Slime_Fall>();
-		boss.leftRunPos = Make.Add<BoxCollider>("LeftRunPos", room, x - 4f, y, 0.2f, 2f).gameObject;
-		boss.rightRunPos = Make.Add<BoxCollider>("RightRunPos", room, x + 10f, y, 0.2f, 2f).gameObject;
+		boss.leftRunPos = Make.Add<BoxCollider>("LeftRunPos", room, x - 4f, y, 0.2f, 8f).gameObject;
+		boss.rightRunPos = Make.Add<BoxCollider>("RightRunPos", room, x + 10f, y, 0.2f, 8f).gameObject;
 		boss.myDeathParticles1 = Death(boss.gameObject);
 		boss.myDeathParticles2 = Death(boss.gameObject);
 		boss.myDeathParticles3 = Death(boss.gameObject);
@@ -148,7 +148,7 @@ public static partial class Rooms
 		trigger.bossBarrier = barrier;
 		trigger.mySprite = Visual("TriggerOrb", trigger.gameObject, "orb");
 		trigger.particleIdle = Make.Particles("OrbParticles", trigger.gameObject, 1f, true, true);
-		trigger.moveTowardsObject = Spot("OrbTarget", room, x + 4f, y);
+		trigger.moveTowardsObject = Spot("OrbTarget", room, x + 4f, y - 3.5f);
 		Challenge<ChallengeModeStart_Slime>(room, "ChallengeStart", x - 9f, trigger.gameObject);
 	}
 
@@ -213,6 +213,7 @@ public static partial class Rooms
 		boss.myParticleSystem.emissionRate = 1000f;
 		boss.fallingParticles = Make.Inactive(Make.Particles("JellyFalling", boss.gameObject, 1f, true, false).gameObject).GetComponent<ParticleSystem>();
 		Boss_Bullets bullet = Make.Add<Boss_Bullets>("Bullet", boss.gameObject, x, y, 0.3f, 0.3f, false);
+		Make.Label(bullet.gameObject, "bullet");
 		Make.Body(bullet.gameObject, true);
 		bullet.gameObject.SetActive(false);
 		boss.theBullet = bullet.gameObject;
@@ -222,6 +223,8 @@ public static partial class Rooms
 		boss.mySprite = Make.SpriteChild("JellyBossSprite", boss.gameObject, ("Idle", 1f, true, ""), ("Dead", 1f, true, ""));
 		Make.Label(boss.mySprite.gameObject, name);
 		boss.myShootBarrier = Make.Add<JellyRepel>("ShootBarrier", boss.gameObject, x, y, 1.1f, 1.1f).gameObject;
+		Make.Label(boss.myShootBarrier, name + " shielded");
+		boss.gameObject.SetActive(false);
 		bosses.jellyBosses.Add(boss);
 		trigger.myJellyBoss = boss;
 		return trigger;
@@ -262,8 +265,8 @@ public static partial class Rooms
 		trigger.jellyBossTriggerCollection = Make.Inactive(Spot("JellyBossSpots", room, x, y));
 		trigger.redBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "RedBoss", x + 7f, y - 3.5f);
 		trigger.blueBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "BlueBoss", x + 7f, y - 2f);
-		trigger.greenBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "GreenBoss", x + 8.5f, y - 3.5f);
-		trigger.whiteBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "WhiteBoss", x + 8.5f, y - 2f);
+		trigger.greenBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "GreenBoss", x + 7f, y - 0.5f);
+		trigger.whiteBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "WhiteBoss", x + 7f, y + 1f);
 		trigger.lightExplosion = JellyLight(room, x - 4f, y + 1f);
 		trigger.jellyBosscollection = bosses.gameObject;
 		trigger.invisibleFloor = floor;
