@@ -23,7 +23,7 @@ public static class Make
 	public static BoxCollider Box(GameObject go, float width, float height, bool trigger = false)
 	{
 		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = new Vector3(width, height, 1f);
+		box.size = new Vector3(width, height, 4f);
 		box.isTrigger = trigger;
 		return box;
 	}
