@@ -202,6 +202,12 @@ namespace UnityEngine
 			}
 		}
 
+		static void DeliverStarts()
+		{
+			foreach (MonoBehaviour mb in LiveBehaviours())
+				if (!mb.started && !mb.destroyed) { mb.started = true; Call(mb, "Start"); }
+		}
+
 		internal static GameObject mouseTarget;
 		internal static Vector3? click;
 
@@ -211,8 +217,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.frameCount++;
 
-			foreach (MonoBehaviour mb in LiveBehaviours())
-				if (!mb.started && !mb.destroyed) { mb.started = true; Call(mb, "Start"); }
+			DeliverStarts();
 			Broadcast("Update", mb => mb.started);
 
 			foreach (Routine r in routines.ToArray())
@@ -227,6 +232,8 @@ namespace UnityEngine
 					foreach (Component c in go.components)
 						if (c is ParticleSystem ps) ps.Advance(Time.deltaTime);
 
+			// Start comes before a behaviour's first physics message, as in Unity.
+			DeliverStarts();
 			Physics.Step(Time.deltaTime);
 
 			if (mouseTarget != null) { GameObject up = mouseTarget; mouseTarget = null; Send(up, "OnMouseUp", null, false); }
