@@ -124,7 +124,8 @@ public static class Program
 
 	static void Show()
 	{
-		Console.WriteLine("== frame " + Time.frameCount + ", level " + Application.loadedLevelName + ", camera " + (Camera.main ? Camera.main.transform.position + ", volume " + Camera.main.GetComponent<AudioSource>().volume : "none"));
+		Console.WriteLine("== frame " + Time.frameCount + ", level " + Application.loadedLevelName + ", camera " + (Camera.main ? Camera.main.transform.position + ", volume " + Camera.main.GetComponent<AudioSource>().volume
+			+ ", height " + Camera.main.rect.height.ToString("0.###") : "none"));
 		GameObject data = GameObject.Find("GAME_DATA");
 		Controls player = data == null ? null : data.GetComponent<Game_Data>().thePlayer;
 		if (player)

@@ -39,8 +39,9 @@ public static class Scenes
 		data.AddComponent<GarbageCollection>();
 		gameData.AdManager = Make.Inactive(Make.Obj("AdManager", data, 0, 0));
 		gameData.googlePlay = Make.Inactive(Make.Obj("googlePlay", data, 0, 0));
-		// The connection check asks this machine, where nothing answers: offline.
-		gameData.connectionCheckUri = "http://127.0.0.1:9/";
+		// The connection check asks this machine: nothing answers there (offline) unless CONNECTION_CHECK_URI
+		// names a page here that does.
+		gameData.connectionCheckUri = Environment.GetEnvironmentVariable("CONNECTION_CHECK_URI") ?? "http://127.0.0.1:9/";
 		using (Host.Assets()) Prefabs(gameData);
 
 		SplashScreen splash = Make.Obj("Splash", null, 0, 0).AddComponent<SplashScreen>();

@@ -19,7 +19,7 @@ public class Play
 		return Directory.CreateTempSubdirectory("mage").FullName;
 	}
 
-	public static Play Run(string script, string folder = null)
+	public static Play Run(string script, string folder = null, string connectionCheck = null)
 	{
 		folder = folder ?? NewFolder();
 		string file = Path.Combine(folder, "script.txt");
@@ -28,6 +28,7 @@ public class Play
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
 		start.ArgumentList.Add(file);
 		start.ArgumentList.Add(folder);
+		if (connectionCheck != null) start.Environment["CONNECTION_CHECK_URI"] = connectionCheck;
 		using (Process process = Process.Start(start))
 		{
 			string output = process.StandardOutput.ReadToEnd();
@@ -60,11 +61,11 @@ public class Play
 	}
 
 	// Starts slot 1 from this save file, then runs the rest of the script.
-	public static Play From(string save, string script, string alpha = null)
+	public static Play From(string save, string script, string alpha = null, string connectionCheck = null)
 	{
 		string folder = NewFolder();
 		System.IO.File.WriteAllText(Path.Combine(folder, "SaveFile0.txt"), save);
 		if (alpha != null) System.IO.File.WriteAllText(Path.Combine(folder, "SaveFile_Alpha.txt"), alpha);
-		return Run(Start + script, folder);
+		return Run(Start + script, folder, connectionCheck);
 	}
 }
