@@ -90,6 +90,7 @@ public static partial class Rooms
 		pod.RedPlant = Podite(room, pod, "RedPodite", x - 7f, y, Bullet<Exploding_EnemyBullet>(room, x - 6.5f, y));
 		pod.WhitePlant = Podite(room, pod, "WhitePodite", x - 7f, y + 1.2f, Bullet<NonExploding_EnemyBullet>(room, x - 6.5f, y + 1.2f));
 
+		Make.Add<Water_Script>("BossLiquid", room, x, y - 4.2f, 2f, 0.5f).dangerous = true;
 		PlantBoss_Trigger trigger = Make.Add<PlantBoss_Trigger>("PlantBoss_Trigger", room, x - 4f, y - 3f, 1f, 2f);
 		trigger.bigPod = pod;
 		trigger.bossBarrier = barrier1;
@@ -262,6 +263,8 @@ public static partial class Rooms
 		trigger.blueJelly = Jelly("BlueJelly", room, x + 4f, y + 3f, 3);
 		trigger.greenJelly = Jelly("GreenJelly", room, x + 6f, y + 2f, 1);
 		trigger.whiteJelly = Jelly("WhiteJelly", room, x + 8f, y + 3f, 4);
+		Cage(room, x + 8.5f, y + 1.5f);
+		Jelly("CagedJelly", room, x + 8.5f, y + 1.5f, 1);
 		trigger.jellyBossTriggerCollection = Make.Inactive(Spot("JellyBossSpots", room, x, y));
 		trigger.redBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "RedBoss", x + 7f, y - 3.5f);
 		trigger.blueBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "BlueBoss", x + 7f, y - 2f);

@@ -52,10 +52,9 @@ public class BossTests
 		string green = "hold z 1\nwait 22\nhold x 1\nwait 110\n", white = "hold z 1\nwait 41\nhold x 1\nwait 95\n";
 		string all = red + blue + green + white;
 		Play play = Play.From(Play.Slot("ROOM_A35_JELLYBOSS", "JELLY_ENTRY", "JUMP1 WAND1"), "hold right 80\nwait 500\nshow\nhold right 120\n"
-			+ all + all + red + green + white + green + green + green + "wait 600\n" + Collect);
+			+ all + all + blue + green + white + blue + green + green + "wait 600\n" + Collect);
 		Assert.Contains("RedBossHeart1: <3", play.Screens[0]);
-		Assert.DoesNotContain("RedBoss shielded", play.Screens[0]);
-		Assert.Contains("WhiteBoss shielded", play.Screens[0]);
+		Assert.Equal(2, play.Screens[0].Split(" shielded").Length - 1);
 		Assert.Contains("room ROOM_A35_JELLYBOSS_FINISHED, door WON", play.Last);
 		Assert.Contains("JellyBossDead:True", play.File("SaveFile0.txt"));
 		Assert.Contains("Achievement_JellyBoss", play.File("SaveFile_Alpha.txt"));

@@ -31,7 +31,7 @@ public class ChallengeTests
 		string slime = "wait 30\nshow\nhold right 1\n" + Repeat("hold x 1\nwait 300\n", 3) + "hold right 110\nwait 129\nhold z 1\nwait 150\n" + next;
 		string burst = "hold x 1\nwait 30\nhold x 1\nwait 30\nhold x 1\n";
 		string spider = "show\nhold right 1\nwait 377\n" + burst + "wait 1020\n" + burst + "wait 1040\n" + burst + "wait 200\n" + next;
-		string jelly = "show\nwait 500\nhold right 100\n" + Shots("RBGWRBWRWRWRWRWRR") + "wait 600";
+		string jelly = "show\nwait 500\nhold right 100\n" + Shots("RBGWRBGWRBGWBGWBBBB") + "wait 600";
 		Play play = Challenge(plant + slime + spider + jelly);
 		Assert.Contains("room ROOM_A14_PLANTBOSS, door ChallengeEntrance", play.Screens[0]);
 		Assert.Contains("Time: Challenge Mode!", play.Screens[0]);
