@@ -58,11 +58,12 @@ public class PickupTests
 	}
 
 	[Fact]
-	public void TheTwentiethRuneUnlocksItsAchievement()
+	public void TheTwentiethRuneUnlocksItsAchievementListedInTheMenu()
 	{
 		Play play = Play.From(Play.Slot("ROOM_A1", "START_RUNE", "", "R1 R2 R3 R4 R5 R6 R7 R8 R9 R10 R11 R12 R13 R14 R15 R16 R17 R18 R19"),
-			"hold right 15\nshow");
-		Assert.Contains("PopupText: You found all twenty | runes!", play.Last);
+			"hold right 15\nshow\ntap Popup\nwait 10\ntap PauseButton\nwait 40\ntap Quit\nwait 120\ntap Achievements\nwait 60\nshow");
+		Assert.Contains("PopupText: You found all twenty | runes!", play.Screens[0]);
 		Assert.Contains("Achievement_AllRunes", play.File("SaveFile_Alpha.txt"));
+		Assert.Contains("AchievementList: AllRunes", play.Last);
 	}
 }
