@@ -6,12 +6,15 @@ using UnityEngine;
 
 public static partial class Rooms
 {
-	// A boss room's door in: it leads on to the room's _FINISHED version, where a won fight respawns.
-	static GameObject BossEntry(GameObject room, string name, float x, float y)
+	// A boss room's door in: it leads on to the room's _FINISHED version, where a won fight respawns and
+	// whose own door leads on to the next room.
+	static GameObject BossEntry(GameObject room, string name, float x, float y, string nextRoom, string nextDoor)
 	{
 		string finished = room.name + "_FINISHED";
 		Door<Boss_Room_To_Room>(name, room, x, y, finished, "WON", Room_To_Room.DIRECTION.LEFT);
-		return Finished(finished, room.transform.position.x + 100f);
+		GameObject won = Finished(finished, room.transform.position.x + 100f);
+		Door<Boss_Room_To_Room>("DOOR_ON", won, room.transform.position.x + 106.5f, -3f, nextRoom, nextDoor, Room_To_Room.DIRECTION.RIGHT);
+		return won;
 	}
 
 	static GameObject Finished(string name, float x)
@@ -68,8 +71,7 @@ public static partial class Rooms
 	{
 		float x = 1400, y = 0;
 		GameObject room = Room("ROOM_A14_PLANTBOSS", x, y, 20f, true);
-		GameObject finished = BossEntry(room, "PLANT_ENTRY", x - 9.5f, y - 3f);
-		Door<Boss_Room_To_Room>("DOOR_TO_SLIMEBOSS", finished, x + 106.5f, y - 3f, "ROOM_A23_SLIMEBOSSFIGHT", "SLIME_ENTRY", Room_To_Room.DIRECTION.RIGHT);
+		BossEntry(room, "PLANT_ENTRY", x - 9.5f, y - 3f, "ROOM_A23_SLIMEBOSSFIGHT", "SLIME_ENTRY");
 		BossBarrier barrier1 = Barrier(room, x - 8.9f), barrier2 = Barrier(room, x + 9.9f);
 
 		BigPod_Script pod = Make.Add<BigPod_Script>("BigPod", room, x + 8f, y - 3f, 1.5f, 2f, false);
@@ -112,8 +114,7 @@ public static partial class Rooms
 	{
 		float x = 2300, y = 0;
 		GameObject room = Room("ROOM_A23_SLIMEBOSSFIGHT", x, y, 24f, true);
-		GameObject finished = BossEntry(room, "SLIME_ENTRY", x - 11.5f, y - 3f);
-		Door<Boss_Room_To_Room>("DOOR_TO_SPIDERBOSS", finished, x + 106.5f, y - 3f, "ROOM_A26_BOSSROOM_SPIDER", "SPIDER_ENTRY", Room_To_Room.DIRECTION.RIGHT);
+		BossEntry(room, "SLIME_ENTRY", x - 11.5f, y - 3f, "ROOM_A26_BOSSROOM_SPIDER", "SPIDER_ENTRY");
 		BossBarrier barrier = Barrier(room, x - 10.9f);
 
 		SlimeBoss boss = Make.Obj("SlimeBoss", room, x + 4f, y - 3.5f).AddComponent<SlimeBoss>();
@@ -168,8 +169,7 @@ public static partial class Rooms
 	{
 		float x = 2600, y = 0;
 		GameObject room = Room("ROOM_A26_BOSSROOM_SPIDER", x, y, 20f, true);
-		GameObject finished = BossEntry(room, "SPIDER_ENTRY", x - 9.5f, y - 3f);
-		Door<Boss_Room_To_Room>("DOOR_TO_JELLYBOSS", finished, x + 106.5f, y - 3f, "ROOM_A35_JELLYBOSS", "JELLY_ENTRY", Room_To_Room.DIRECTION.RIGHT);
+		BossEntry(room, "SPIDER_ENTRY", x - 9.5f, y - 3f, "ROOM_A35_JELLYBOSS", "JELLY_ENTRY");
 		BossBarrier barrier = Barrier(room, x - 8.9f);
 		Make.Brick(room, x + 5f, y, 0.5f, 10f);
 
@@ -237,8 +237,7 @@ public static partial class Rooms
 	{
 		float x = 3500, y = 0;
 		GameObject room = Room("ROOM_A35_JELLYBOSS", x, y, 20f, true);
-		GameObject finished = BossEntry(room, "JELLY_ENTRY", x - 9.5f, y + 1.25f);
-		Door<Room_To_Room>("DOOR_TO_FINAL", finished, x + 106.5f, y - 3f, "ROOM_A36", "FINAL_ENTRY", Room_To_Room.DIRECTION.RIGHT);
+		GameObject finished = BossEntry(room, "JELLY_ENTRY", x - 9.5f, y + 1.25f, "ROOM_A36", "FINAL_ENTRY");
 		Door<Room_To_Room>("DOOR_TO_RUNEROOM", finished, x + 93.5f, y - 3f, "ROOM_A42", "RUNE_ENTRY", Room_To_Room.DIRECTION.LEFT);
 		Make.Brick(room, x, y + 5f, 20f, 0.5f);
 		GameObject floor = Make.Brick(room, x, y, 20f, 0.5f);
