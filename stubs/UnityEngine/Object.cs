@@ -41,7 +41,6 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public override string ToString() { return name; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -59,8 +58,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -95,13 +92,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (c is T t && !c.destroyed) return t;
-			return null;
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 
@@ -198,7 +188,7 @@ namespace UnityEngine
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 localPos;
 		internal Vector3 localScl = Vector3.one;
@@ -262,8 +252,6 @@ namespace UnityEngine
 				if (child.name == name && !child.destroyed) return child;
 			return null;
 		}
-
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		Vector3 TurnByZ(Vector3 v)
 		{

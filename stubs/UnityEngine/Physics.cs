@@ -65,8 +65,6 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return Vector3.one * radius * 2f; } }
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
@@ -76,7 +74,6 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Time.deltaTime; }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
 
 		public bool SweepTest(Vector3 direction, out RaycastHit hitInfo, float distance)
@@ -117,7 +114,6 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct ContactPoint
@@ -128,9 +124,7 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject { get; internal set; }
-		public Collider collider { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public static class LayerMask
@@ -329,8 +323,8 @@ namespace UnityEngine
 			if (phase == "Stay") return;
 			Vector3 point = (a.bounds.center + b.bounds.center) * 0.5f;
 			ContactPoint[] contacts = { new ContactPoint { point = point } };
-			Engine.Send(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject, collider = b, contacts = contacts }, true);
-			Engine.Send(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject, collider = a, contacts = contacts }, true);
+			Engine.Send(a.gameObject, "OnCollision" + phase, new Collision { gameObject = b.gameObject, contacts = contacts }, true);
+			Engine.Send(b.gameObject, "OnCollision" + phase, new Collision { gameObject = a.gameObject, contacts = contacts }, true);
 		}
 	}
 }
