@@ -17,7 +17,6 @@ public class PackedSprite : MonoBehaviour
 
 	public List<SpriteAnim> animations = new List<SpriteAnim>();
 	public int defaultAnim;
-	public bool playOnStart = true;
 	public const float DefaultLength = 0.5f;
 
 	SpriteAnim current;
@@ -32,7 +31,7 @@ public class PackedSprite : MonoBehaviour
 
 	public void Start()
 	{
-		if (playOnStart && current == null && animations.Count > 0) PlayAnim(defaultAnim);
+		if (current == null && animations.Count > 0) PlayAnim(defaultAnim);
 	}
 
 	public void PlayAnim(string name)
