@@ -2,13 +2,6 @@ using Xunit;
 
 public class ControlsTests
 {
-	static string Player(string screen)
-	{
-		foreach (string line in screen.Split('\n'))
-			if (line.StartsWith("player ")) return line;
-		return null;
-	}
-
 	[Fact]
 	public void KeysWalkJumpFireShrinkAndPause()
 	{
