@@ -302,7 +302,7 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (f.IsInitOnly || f.IsNotSerialized) continue;
+				if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 				if (!engine && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))) continue;
 				f.SetValue(dst, Copy(f.GetValue(src), map));
 			}
