@@ -1,20 +1,15 @@
-using System.Linq;
 using Xunit;
 
 // The four fights, each played from its room's door in to the win, as a player would.
 public class BossTests
 {
-	static string Repeat(string commands, int times) { return string.Concat(Enumerable.Repeat(commands, times)); }
-
 	const string Collect = "tap Popup\ntap SpeedUp 300\nwait 300\nshow";
 
 	[Fact]
 	public void ThePlantBossFallsToItsPlantsInOrderThenThreeHitsOnThePod()
 	{
-		string jumpShotLeft(int frames) { return "hold left 1\nhold z 1\nwait " + frames + "\nhold x 1\nwait 80\n"; }
-		string shootPod = "hold right 1\n" + Repeat("hold x 1\nwait 30\n", 3) + "hold x 1\nwait 100\n";
 		Play play = Play.From(Play.Slot("ROOM_A14_PLANTBOSS", "PLANT_ENTRY", "JUMP1 WAND1"), "hold right 80\nshow\ntap SpeedUp 100\n"
-			+ jumpShotLeft(13) + shootPod + jumpShotLeft(27) + shootPod + jumpShotLeft(45) + shootPod + Collect);
+			+ Play.PlantShot(13) + Play.PodShots + Play.PlantShot(27) + Play.PodShots + Play.PlantShot(45) + Play.PodShots + Collect);
 		Assert.Contains("PlayerHeart3: <3", play.Screens[0]);
 		Assert.Contains("Brick: closed", play.Screens[0]);
 		Assert.Contains("GreenPoditeHeart1: <3", play.Screens[0]);
@@ -27,7 +22,7 @@ public class BossTests
 	public void TheSlimeBossLosesAHeartPerTenSlimesAndExplodesUnderThePlayer()
 	{
 		Play play = Play.From(Play.Slot("ROOM_A23_SLIMEBOSSFIGHT", "SLIME_ENTRY", "JUMP1 WAND1"), "hold right 80\nwait 60\nhold right 1\n"
-			+ Repeat("hold x 1\nwait 300\n", 3) + "tap SpeedUp 60\nshow\nhold right 94\nwait 75\nhold z 1\nwait 150\n" + Collect);
+			+ Play.Repeat("hold x 1\nwait 300\n", 3) + "tap SpeedUp 60\nshow\nhold right 94\nwait 75\nhold z 1\nwait 150\n" + Collect);
 		Assert.Contains("GoodTopText: No slimes left.", play.Screens[0]);
 		Assert.Contains("room ROOM_A23_SLIMEBOSSFIGHT_FINISHED, door WON", play.Last);
 		Assert.Contains("SlimeBossDead:True", play.File("SaveFile0.txt"));

@@ -12,8 +12,6 @@ public class ChallengeTests
 		return Play.Run("wait 480\ntap Challenge\nwait 60\nshow\n" + script, folder);
 	}
 
-	static string Repeat(string commands, int times) { return string.Concat(Enumerable.Repeat(commands, times)); }
-
 	// Jump shots at the heights of the plant boss's plants and the jelly bosses, and a shot along the ground.
 	static string Shots(string order)
 	{
@@ -25,10 +23,8 @@ public class ChallengeTests
 	public void TheFourBossesInARowKeepTheHeartsSaveNothingAndEndAtTheMenu()
 	{
 		string next = "tap SpeedUp 300\nwait 30\ntap Popup\n";
-		string pod = "hold right 1\n" + Repeat("hold x 1\nwait 30\n", 3) + "hold x 1\nwait 100\n";
-		string plant = "wait 100\n" + "hold left 1\nhold z 1\nwait 13\nhold x 1\nwait 80\n" + pod
-			+ "hold left 1\nhold z 1\nwait 27\nhold x 1\nwait 80\n" + pod + "hold left 1\nhold z 1\nwait 45\nhold x 1\nwait 80\n" + pod + next;
-		string slime = "wait 30\nshow\nhold right 1\n" + Repeat("hold x 1\nwait 300\n", 3) + "hold right 110\nwait 129\nhold z 1\nwait 150\n" + next;
+		string plant = "wait 100\n" + Play.PlantShot(13) + Play.PodShots + Play.PlantShot(27) + Play.PodShots + Play.PlantShot(45) + Play.PodShots + next;
+		string slime = "wait 30\nshow\nhold right 1\n" + Play.Repeat("hold x 1\nwait 300\n", 3) + "hold right 110\nwait 129\nhold z 1\nwait 150\n" + next;
 		string burst = "hold x 1\nwait 30\nhold x 1\nwait 30\nhold x 1\n";
 		string spider = "show\nhold right 1\nwait 377\n" + burst + "wait 1020\n" + burst + "wait 1040\n" + burst + "wait 200\n" + next;
 		string jelly = "show\nwait 500\nhold right 100\n" + Shots("RBGWRBGWRBGWBGWBBBB") + "wait 600";

@@ -9,6 +9,13 @@ public class Play
 	// Waits out the splash, then Play, the first slot and Start; the slot's save file decides the room.
 	public const string Start = "wait 480\ntap Play\nwait 40\ntap Slot1\nwait 40\ntap Start\nwait 40\n";
 
+	public static string Repeat(string commands, int times) { return string.Concat(Enumerable.Repeat(commands, times)); }
+
+	// The plant boss's fight: a jump shot left at a plant's height, and shots right at the pod.
+	public static string PlantShot(int frames) { return "hold left 1\nhold z 1\nwait " + frames + "\nhold x 1\nwait 80\n"; }
+
+	public static readonly string PodShots = "hold right 1\n" + Repeat("hold x 1\nwait 30\n", 3) + "hold x 1\nwait 100\n";
+
 	public readonly string Output;
 	public readonly string Folder;
 

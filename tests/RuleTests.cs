@@ -71,12 +71,10 @@ public class RuleTests
 	[Fact]
 	public void ChallengeHealthCarriesIntoTheNextBoss()
 	{
-		string shotLeft(int frames) { return "hold left 1\nhold z 1\nwait " + frames + "\nhold x 1\nwait 80\n"; }
-		string pod = "hold right 1\n" + string.Concat(Enumerable.Repeat("hold x 1\nwait 30\n", 3)) + "hold x 1\nwait 100\n";
 		string folder = Play.NewFolder();
 		File.WriteAllText(Path.Combine(folder, "SaveFile_Alpha.txt"), "ChallengeModeUnlocked:True\nStart_AchievementList\nEnd_AchievementList");
-		Play play = Play.Run("wait 480\ntap Challenge\nwait 160\n" + shotLeft(13) + pod + shotLeft(27) + pod + shotLeft(45)
-			+ "hold right 60\nwait 130\nhold left 60\n" + pod + "tap SpeedUp 300\nwait 30\ntap Popup\nwait 30\nshow", folder);
+		Play play = Play.Run("wait 480\ntap Challenge\nwait 160\n" + Play.PlantShot(13) + Play.PodShots + Play.PlantShot(27) + Play.PodShots + Play.PlantShot(45)
+			+ "hold right 60\nwait 130\nhold left 60\n" + Play.PodShots + "tap SpeedUp 300\nwait 30\ntap Popup\nwait 30\nshow", folder);
 		Assert.Contains("room ROOM_A23_SLIMEBOSSFIGHT", play.Last);
 		Assert.Contains("PlayerHeart2: <3", play.Last);
 		Assert.DoesNotContain("PlayerHeart3", play.Last);
@@ -85,7 +83,7 @@ public class RuleTests
 	[Fact]
 	public void KillsInABossRoomAreNotCounted()
 	{
-		Play play = Play.From(Play.Slot("ROOM_A35_JELLYBOSS", "JELLY_ENTRY", "WAND1"), "hold right 1\n" + string.Concat(Enumerable.Repeat("hold x 1\nwait 40\n", 6)) + "show");
+		Play play = Play.From(Play.Slot("ROOM_A35_JELLYBOSS", "JELLY_ENTRY", "WAND1"), "hold right 1\n" + Play.Repeat("hold x 1\nwait 40\n", 6) + "show");
 		Assert.DoesNotContain("CagedJelly", play.Last);
 		Assert.Contains("TotalGreenEnemiesKilled:0", play.File("SaveFile0.txt"));
 		Assert.Contains("TotalJellysKilled:0", play.File("SaveFile0.txt"));
