@@ -241,6 +241,7 @@ public static partial class Rooms
 		Marker(room, x + 12f, y + 2f, 1f, SNAPAXIS.BOTTOM_TO_BOTTOM).transform.localScale = new Vector3(0.2f, 0.5f, 1f);
 		Slime("WhiteSlime", room, x + 8f, y + 1.5f, 4, true).gameObject.AddComponent<White_Slime_Fall>();
 		Slime("BlueSlime", room, x + 11f, y + 1.5f, 3, true).gameObject.AddComponent<Blue_Slime_Fall>();
+		Marker(room, x + 9f, y - 4.5f, 1f).transform.localScale = new Vector3(6f, 1f, 1f);
 		Make.Brick(room, x + 13f, y - 3f, 0.5f, 2f);
 
 		Spot("START_PLANTS", room, x + 14f, y - 3.5f);

@@ -18,6 +18,11 @@ public class HazardTests
 		Assert.Contains("Deaths:1", Save(Play.From(Play.Slot("ROOM_A2", "START_FALLING"), "hold right 40\nwait 100")));
 		Assert.Contains("Deaths:1", Save(Play.From(Play.Slot("ROOM_A3", "START_FALLING"), "hold right 60\nwait 120")));
 		Assert.Contains("Deaths:1", Save(Play.From(Play.Slot("ROOM_A3", "START_SPIKES"), "hold right 60\nwait 20")));
+		// The blue slime, dropped by the player walking under it, stops at the floor's marker (and splats there, as a falling blue slime does).
+		Play blue = Play.From(Play.Slot("ROOM_A2", "START_FALLING"), Play.Repeat("hold right 10\n", 12) + "show\nwait 120\nshow");
+		Assert.Contains("SlimeSprite: BlueSlime", blue.Screens[0]);
+		Assert.DoesNotContain("BlueSlime", blue.Last);
+		Assert.Contains("Deaths:0", Save(blue));
 	}
 
 	[Fact]
@@ -29,6 +34,11 @@ public class HazardTests
 		string jellies = Save(Play.From(Play.Slot("ROOM_A3", "START_JELLIES", "WAND2"), "hold right 1\nhold x 1\nwait 60\nhold x 1\nwait 60"));
 		Assert.Contains("TotalRedEnemiesKilled:1", jellies);
 		Assert.Contains("TotalJellysKilled:1", jellies);
+		// Left alone for a minute, the caged jellies still bounce in their cages, in the room.
+		Play caged = Play.From(Play.Slot("ROOM_A3", "START_JELLIES"), "wait 3600\nshow");
+		Assert.Contains("JellySprite: GreenJelly", caged.Last);
+		Assert.Contains("JellySprite: RedJelly", caged.Last);
+		Assert.DoesNotContain("jelly:", caged.Output);
 	}
 
 	[Fact]

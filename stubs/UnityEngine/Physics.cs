@@ -92,8 +92,11 @@ namespace UnityEngine
 					float d = Vector3.Distance(mine.bounds.center, other.bounds.center);
 					if (!found || d < hitInfo.distance)
 					{
+						// The face entered: the ray of the box's centre into the other box grown by this box's size.
+						Vector3 normal;
+						Physics.Enter(new Bounds(other.bounds.center, other.bounds.size + mine.bounds.size), mine.bounds.center, direction.normalized, out normal);
 						found = true;
-						hitInfo = new RaycastHit { collider = other, distance = d, point = other.bounds.center, normal = -direction.normalized };
+						hitInfo = new RaycastHit { collider = other, distance = d, point = other.bounds.center, normal = normal };
 					}
 				}
 			}
@@ -185,10 +188,12 @@ namespace UnityEngine
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 		}
 
-		// Distance along the ray at which it enters the box, or -1.
-		static float Enter(Bounds b, Vector3 origin, Vector3 dir)
+		// Distance along the ray at which it enters the box, or -1; normal, the outward normal of the face it enters by.
+		internal static float Enter(Bounds b, Vector3 origin, Vector3 dir, out Vector3 normal)
 		{
 			float tmin = 0f, tmax = float.MaxValue;
+			int axis = 0;
+			normal = Vector3.zero;
 			Vector3 min = b.min, max = b.max;
 			float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z };
 			float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
@@ -201,10 +206,13 @@ namespace UnityEngine
 				}
 				float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
 				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-				tmin = Math.Max(tmin, t1);
+				if (t1 > tmin) { tmin = t1; axis = i; }
 				tmax = Math.Min(tmax, t2);
 				if (tmin > tmax) return -1f;
 			}
+			float[] n = new float[3];
+			n[axis] = d[axis] > 0f ? -1f : 1f;
+			normal = new Vector3(n[0], n[1], n[2]);
 			return tmin;
 		}
 
@@ -218,12 +226,13 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Bounds b = c.bounds;
 				if (Inside(b, origin)) continue;
-				float t = Enter(b, origin, dir);
+				Vector3 normal;
+				float t = Enter(b, origin, dir, out normal);
 				if (t < 0f || t > distance) continue;
 				if (!found || t < hitInfo.distance)
 				{
 					found = true;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = -dir };
+					hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = normal };
 				}
 			}
 			return found;
