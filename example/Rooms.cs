@@ -128,7 +128,7 @@ public static partial class Rooms
 		skip.cinematic = cinematic;
 	}
 
-	// The first room: story triggers (a shock among them), the INFO and XRAY spellbooks, a hidden area and a rune.
+	// The first room: story triggers (a shock, or with a wand a word on it), the INFO and XRAY spellbooks, a hidden area and a rune.
 	static void A1()
 	{
 		float x = 200, y = 0;
@@ -136,6 +136,7 @@ public static partial class Rooms
 		Spot("INTRO_DOOR", room, x - 6f, y - 3.5f);
 		Story(room, "Story_Welcome", x - 4.5f, y - 3f, "Room1_Welcome");
 		Story(room, "Story_Shock", x - 3f, y - 3f, "Room1_Shock", StoryTrigger.TriggerObject.Player, StoryTrigger.TriggerNeeded.Fireball1_NotHave);
+		Story(room, "Story_Wand", x - 3f, y - 3f, "Room1_Wand", StoryTrigger.TriggerObject.Player, StoryTrigger.TriggerNeeded.Fireball1_Have);
 		Story(room, "Story_Fireball", x - 6.8f, y - 3f, "Room1_Fireball", StoryTrigger.TriggerObject.Fireball);
 		Spot("START_PICKUPS", room, x - 2f, y - 3.5f);
 		Pickup(room, x - 1f, y - 3.3f, PICKUP.INFO);

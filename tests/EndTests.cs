@@ -9,8 +9,10 @@ public class EndTests
 	[Fact]
 	public void TheRuneRoomAsksForMoreRunesUnderTwenty()
 	{
-		Play play = Play.From(Play.Slot("ROOM_A42", "RUNE_ENTRY", "", "R1 R2 R3"), RuneRoom);
-		Assert.Contains("GoodTopText: The room is quiet.", play.Last);
+		Play play = Play.From(Play.Slot("ROOM_A42", "RUNE_ENTRY", "", "R1 R2 R3"), RuneRoom + "\nwait 600");
+		Assert.Contains("GoodTopText: The room is quiet.", play.Screens[1]);
+		// Left alone after the text, the player stays where it left him: no backup respawn.
+		Assert.Contains("player (4200.0, -3.5, 1.0)", play.Screens[1]);
 		Assert.Contains("player (4200.0, -3.5, 1.0)", play.Last);
 		Assert.False(System.IO.File.Exists(System.IO.Path.Combine(play.Folder, "SaveFile_Alpha.txt")));
 	}

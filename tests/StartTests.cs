@@ -7,9 +7,11 @@ public class StartTests
 	[Fact]
 	public void NewGamePlaysTheIntroThenEndsInItsSecondRoom()
 	{
-		Play play = Play.Run(NewGame + "show\nwait 600\nshow\nwait 2400");
+		Play play = Play.Run(NewGame + "show\nwait 600\nshow\nwait 320\nshow\nwait 2080");
 		Assert.Contains("room ROOM_A1_INTRO, door ROOM1_START", play.Screens[0]);
 		Assert.Contains("GoodTopText: Where am I?", play.Screens[1]);
+		// The possession plays out before the second text freezes the player.
+		Assert.Contains("animation Good_To_Evil", play.Screens[2]);
 		Assert.Contains("room ROOM_A1, door INTRO_DOOR", play.Last);
 		Assert.Contains("Percent: Complete: 1%", play.Last);
 		Assert.Contains("CurrentRoom:ROOM_A1\nCurrentDoor:INTRO_DOOR", play.File("SaveFile0.txt"));

@@ -10,6 +10,10 @@ public class StoryTests
 		Assert.Contains("player (196.1,", play.Screens[0]);
 		Assert.Contains("GoodTopText: That hurt.", play.Last);
 		Assert.Contains("ROOM1_WELCOME\nROOM1_SHOCK\nROOM1_AFTERSHOCK", play.File("SaveFile0.txt"));
+		// With WAND1 the shock, meant for a player without the first wand, gives way to the wand's text.
+		Play wand = Play.From(Play.Slot("ROOM_A1", "INTRO_DOOR", "WAND1"), "hold right 60\ntap SpeedUp 200\nshow\ntap SpeedUp 200\nshow");
+		Assert.Contains("GoodTopText: You have a wand.", wand.Screens[0]);
+		Assert.Contains("Start_StoryTriggers\nROOM1_WELCOME\nROOM1_WAND\nEnd_StoryTriggers", wand.File("SaveFile0.txt"));
 	}
 
 	[Fact]

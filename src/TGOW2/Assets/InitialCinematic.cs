@@ -35,7 +35,7 @@ public class InitialCinematic : MonoBehaviour {
 		} else if (myStep == STEP.SLAM_DOOR && !ghost.moveToDoor && !ghost.moveToCenter) {
 			ghost.PossessPlayer ();
 			myStep = STEP.POSSESS;
-		} else if (myStep == STEP.POSSESS && ghost.finishedPossesion) {
+		} else if (myStep == STEP.POSSESS && ghost.finishedPossesion && !gameData.thePlayer.playerSprite.IsAnimating ()) {
 			gameData.textFactory.DisplayText (secondText);
 			myStep = STEP.SECOND_TEXT;
 		} else if (myStep == STEP.SECOND_TEXT && !gameData.textFactory.IsPlaying ()) {

@@ -58,10 +58,10 @@ public class StoryTrigger : MonoBehaviour
         switch(myTrigger)
         {
             case TriggerNeeded.Fireball1_Have:
-                return gameData.SaveFile().HasSpell("Fireball1");
+                return gameData.SaveFile().HasSpell("Wand1");
 
             case TriggerNeeded.Fireball1_NotHave:
-                return !gameData.SaveFile().HasSpell("Fireball1");
+                return !gameData.SaveFile().HasSpell("Wand1");
 
             case TriggerNeeded.Water_NotHave:
 				return !gameData.SaveFile().HasSpell("Water");
@@ -83,7 +83,7 @@ public class StoryTrigger : MonoBehaviour
             case TriggerNeeded.JellyBossDead:
                 return gameData.SaveFile().jellyBossDead;
             case TriggerNeeded.Dash_Have_Wand3_NotHave:
-                return gameData.SaveFile().HasSpell("Dash") && !gameData.SaveFile().HasSpell("Fireball3");
+                return gameData.SaveFile().HasSpell("Dash") && !gameData.SaveFile().HasSpell("Wand3");
             case TriggerNeeded.JellyBossNotDead:
                 return !gameData.SaveFile().jellyBossDead;
             case TriggerNeeded.None:

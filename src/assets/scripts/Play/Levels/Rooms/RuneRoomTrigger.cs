@@ -184,6 +184,7 @@ public class RuneRoomTrigger : MonoBehaviour {
 				
 				gameObject.collider.enabled = false;
 				waitForText = false;
+				timeTaken = -1;
 			}
 		}
 	}
