@@ -137,7 +137,8 @@ public static class Program
 		foreach (GameObject go in Host.SceneObjects)
 		{
 			TextMesh mesh = go ? go.GetComponent<TextMesh>() : null;
-			if (mesh == null || !go.activeInHierarchy || string.IsNullOrWhiteSpace(mesh.text) || !Cameras().Any(c => InView(c, go))) continue;
+			PackedSprite sprite = go ? go.GetComponent<PackedSprite>() : null;
+			if (mesh == null || !go.activeInHierarchy || string.IsNullOrWhiteSpace(mesh.text) || (sprite != null && sprite.IsHidden()) || !Cameras().Any(c => InView(c, go))) continue;
 			string text = string.Join(" | ", mesh.text.Split('\n').Select(l => l.Trim()).Where(l => l != ""));
 			Renderer art = go.GetComponent<Renderer>();
 			if (art != null && art.sharedMaterial.color.a < 1f) text += " (alpha " + art.sharedMaterial.color.a.ToString("0.##") + ")";

@@ -22,8 +22,11 @@ public class BossTests
 	public void TheSlimeBossLosesAHeartPerTenSlimesAndExplodesUnderThePlayer()
 	{
 		Play play = Play.From(Play.Slot("ROOM_A23_SLIMEBOSSFIGHT", "SLIME_ENTRY", "JUMP1 WAND1"), "hold right 80\nwait 60\nhold right 1\n"
-			+ Play.Repeat("hold x 1\nwait 300\n", 3) + "tap SpeedUp 60\nshow\nhold right 94\nwait 75\nhold z 1\nwait 150\n" + Collect);
+			+ Play.Repeat("hold x 1\nwait 300\n", 3) + "tap SpeedUp 60\nshow\nhold right 94\nwait 75\nhold z 1\nwait 150\nshow\n" + Collect);
 		Assert.Contains("GoodTopText: No slimes left.", play.Screens[0]);
+		// Exploded, its sprite is hidden: only the light is left.
+		Assert.Contains("LightCircle: light", play.Screens[1]);
+		Assert.DoesNotContain("slime boss", play.Screens[1]);
 		Assert.Contains("room ROOM_A23_SLIMEBOSSFIGHT_FINISHED, door WON", play.Last);
 		Assert.Contains("SlimeBossDead:True", play.File("SaveFile0.txt"));
 		Assert.Contains("Achievement_SlimeBoss", play.File("SaveFile_Alpha.txt"));

@@ -36,6 +36,7 @@ public class EndTests
 		Assert.Contains("GoodTopText: Here it ends.", play.Screens[0]);
 		Assert.Contains("animation Stone", play.Screens[0]);
 		Assert.Contains("TheEndText: The End", play.Screens[1]);
+		Assert.Contains("animation Stone", play.Screens[1]);
 		Assert.Contains("TimeText: Time: 00:33:22", play.Screens[1]);
 		Assert.Contains("DeathsText: Deaths: 2", play.Screens[1]);
 		Assert.Contains("PercentText: 51% Completed!", play.Screens[1]);

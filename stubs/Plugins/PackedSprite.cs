@@ -58,6 +58,9 @@ public class PackedSprite : MonoBehaviour
 
 	public void Hide(bool hide) { hidden = hide; }
 
+	// The host's side: a hidden sprite is not drawn.
+	public bool IsHidden() { return hidden; }
+
 	void Update()
 	{
 		if (!animating || paused || current.loop) return;
