@@ -11,7 +11,7 @@ public static partial class Rooms
 	static GameObject BossEntry(GameObject room, string name, float x, float y, string nextRoom, string nextDoor)
 	{
 		string finished = room.name + "_FINISHED";
-		Door<Boss_Room_To_Room>(name, room, x, y, finished, "WON", Room_To_Room.DIRECTION.LEFT);
+		Door<Boss_Room_To_Room>(name, room, x, y, finished, "WON", Room_To_Room.DIRECTION.LEFT).functioning = false;
 		GameObject won = Finished(finished, room.transform.position.x + 100f);
 		Door<Boss_Room_To_Room>("DOOR_ON", won, room.transform.position.x + 106.5f, -3f, nextRoom, nextDoor, Room_To_Room.DIRECTION.RIGHT);
 		return won;
@@ -59,7 +59,7 @@ public static partial class Rooms
 		podite.myHearts = Scenes.Hearts(podite.gameObject, 0.6f, 1);
 		podite.deathParticles = Death(podite.gameObject);
 		podite.sleepTarget = new Vector2(0, -1);
-		podite.initialDelay = 1000f;
+		podite.initialDelay = 3f;
 		bullet.transform.parent = podite.transform;
 		WireBullet(bullet);
 		podite.TheBullet = bullet.gameObject;
@@ -88,12 +88,15 @@ public static partial class Rooms
 		pod.TheBullet = podBullet.gameObject;
 		Make.Add<Pod_Burst>("PodBurst", room, x + 8f, y - 1.5f, 1.5f, 0.5f);
 
-		pod.GreenPlant = Podite(room, pod, "GreenPodite", x - 7f, y - 1.5f, Bullet<GreenPlant_EnemyBullet>(room, x - 6.5f, y - 1.5f));
-		pod.RedPlant = Podite(room, pod, "RedPodite", x - 7f, y, Bullet<Exploding_EnemyBullet>(room, x - 6.5f, y));
-		pod.WhitePlant = Podite(room, pod, "WhitePodite", x - 7f, y + 1.2f, Bullet<NonExploding_EnemyBullet>(room, x - 6.5f, y + 1.2f));
+		pod.GreenPlant = Podite(room, pod, "GreenPodite", x - 6f, y - 1.8f, Bullet<GreenPlant_EnemyBullet>(room, x - 5.5f, y - 1.8f));
+		pod.RedPlant = Podite(room, pod, "RedPodite", x - 6f, y - 1f, Bullet<Exploding_EnemyBullet>(room, x - 5.5f, y - 1f));
+		pod.WhitePlant = Podite(room, pod, "WhitePodite", x - 6f, y - 0.2f, Bullet<NonExploding_EnemyBullet>(room, x - 5.5f, y - 0.2f));
 
 		Make.Add<Water_Script>("BossLiquid", room, x, y - 4.2f, 2f, 0.5f).dangerous = true;
-		PlantBoss_Trigger trigger = Make.Add<PlantBoss_Trigger>("PlantBoss_Trigger", room, x - 4f, y - 3f, 1f, 2f);
+		// A low wall under a ledge, to take cover behind from the plants' shots; the fight starts past it.
+		Make.Brick(room, x - 4.5f, y - 3.1f, 0.5f, 1.8f);
+		Make.Brick(room, x - 3.5f, y + 0.75f, 3f, 0.5f);
+		PlantBoss_Trigger trigger = Make.Add<PlantBoss_Trigger>("PlantBoss_Trigger", room, x - 3f, y - 3f, 1f, 2f);
 		trigger.bigPod = pod;
 		trigger.bossBarrier = barrier1;
 		trigger.bossBarrier2 = barrier2;
@@ -108,8 +111,10 @@ public static partial class Rooms
 		return slime;
 	}
 
-	// Slime boss: shot, it spits ten slimes; where they land they die (a kill zone); each ten cost a
-	// heart; dead, it runs between two marks until the player lands on it.
+	// Slime boss: shot, it spits ten slimes onto the floor at the far end. Those walking right cross the room
+	// to the boss, which eats one that reaches it; those walking left climb under the ledge and walk back
+	// over the player (a white one drops on him), then come down by the boss. Each ten killed cost a heart;
+	// dead, it runs between two marks until the player lands on it.
 	static void SlimeBoss()
 	{
 		float x = 2300, y = 0;
@@ -128,7 +133,7 @@ public static partial class Rooms
 		boss.myLight = Light(room, x, y);
 		boss.mouthPos = Spot("Mouth", room, x + 4f, y + 4.5f);
 		boss.slimeCollection = Spot("SlimeCollection", room, x, y);
-		boss.slimeShootLocations = new[] { new Vector3(-10f, -1.5f, 0), new Vector3(6f, -1.5f, 0) };
+		boss.slimeShootLocations = new[] { new Vector3(-14f, -8.15f, 0), new Vector3(-13f, -8.15f, 0) };
 		boss.SlimeEnemy_Prefab = new[] { SpitSlime("SpatGreenSlime", 1, false).gameObject, SpitSlime("SpatRedSlime", 2, true).gameObject, SpitSlime("SpatWhiteSlime", 4, true).gameObject };
 		boss.SlimeEnemy_Prefab[2].AddComponent<White_Slime_Fall>();
 		boss.leftRunPos = Make.Add<BoxCollider>("LeftRunPos", room, x - 4f, y, 0.2f, 8f).gameObject;
@@ -136,14 +141,14 @@ public static partial class Rooms
 		boss.myDeathParticles1 = Death(boss.gameObject);
 		boss.myDeathParticles2 = Death(boss.gameObject);
 		boss.myDeathParticles3 = Death(boss.gameObject);
-		foreach (Vector3 landing in boss.slimeShootLocations)
-		{
-			Vector3 at = boss.mouthPos.transform.position + landing;
-			Slime_Patrol_Info landingMark = Make.Add<Slime_Patrol_Info>("Patrol_Info", room, at.x, at.y, 1f, 1f);
-			landingMark.ArrowDirection = DIRECTIONARROW.ISOMETRIC;
-			landingMark.tag = "Patrol_Info";
-			Make.Add<BoxCollider>("SlimeKill", room, at.x, at.y, 1.5f, 1.5f).tag = "SlimeKill_OnEnter";
-		}
+		// Under the ledge a mark that leaves them as they are: where they land, and where a white one's fall
+		// ends; at the wall one that lifts them under the ledge, at its end one that sets them down.
+		Make.Brick(room, x - 7.5f, y - 0.25f, 9f, 0.5f);
+		Slime_Patrol_Info floor = Marker(room, x - 7.5f, y - 3.9f, 1f);
+		floor.transform.localScale = new Vector3(9f, 0.3f, 1f);
+		floor.ArrowDirection = DIRECTIONARROW.ISOMETRIC;
+		Marker(room, x - 11.5f, y - 2.5f, -1f, SNAPAXIS.BOTTOM_TO_TOP).transform.localScale = new Vector3(0.2f, 3f, 1f);
+		Marker(room, x - 3f, y - 1.95f, -1f, SNAPAXIS.BOTTOM_TO_BOTTOM).transform.localScale = new Vector3(0.2f, 2.9f, 1f);
 
 		SlimeBossTrigger trigger = Make.Add<SlimeBossTrigger>("SlimeBossTrigger", room, x - 7f, y - 3f, 1f, 2f);
 		trigger.slimeBoss = boss;
@@ -163,15 +168,14 @@ public static partial class Rooms
 		return web;
 	}
 
-	// Spider boss: it shoots from its nest behind a wall, then rests by a web; the web's hearts shot
-	// away break it; three webs kill it.
+	// Spider boss: it shoots bursts at the player from its nest, then rests by a web; the web's hearts
+	// shot away break it; three webs kill it.
 	static void SpiderBoss()
 	{
 		float x = 2600, y = 0;
 		GameObject room = Room("ROOM_A26_BOSSROOM_SPIDER", x, y, 20f, true);
 		BossEntry(room, "SPIDER_ENTRY", x - 9.5f, y - 3f, "ROOM_A35_JELLYBOSS", "JELLY_ENTRY");
 		BossBarrier barrier = Barrier(room, x - 8.9f);
-		Make.Brick(room, x + 5f, y, 0.5f, 10f);
 
 		QueenSpider_Script spider = Make.Add<QueenSpider_Script>("QueenSpider", room, x + 7f, y, 1f, 1f, false);
 		spider.myBody = Make.SpriteChild("SpiderBody", spider.gameObject, ("Idle", 1f, true, ""), ("Move", 1f, true, ""));
@@ -218,9 +222,8 @@ public static partial class Rooms
 		Make.Body(bullet.gameObject, true);
 		bullet.gameObject.SetActive(false);
 		boss.theBullet = bullet.gameObject;
-		boss.doesDamage = false;
 		boss.jellyBossCollection = bosses;
-		boss.myHearts = Scenes.Hearts(boss.gameObject, 0.7f, 1);
+		boss.myHearts = Scenes.Hearts(boss.gameObject, 0.7f);
 		boss.mySprite = Make.SpriteChild("JellyBossSprite", boss.gameObject, ("Idle", 1f, true, ""), ("Dead", 1f, true, ""));
 		Make.Label(boss.mySprite.gameObject, name);
 		boss.myShootBarrier = Make.Add<JellyRepel>("ShootBarrier", boss.gameObject, x, y, 1.1f, 1.1f).gameObject;
@@ -265,9 +268,9 @@ public static partial class Rooms
 		Cage(room, x + 8.5f, y + 1.5f);
 		Jelly("CagedJelly", room, x + 8.5f, y + 1.5f, 1);
 		trigger.jellyBossTriggerCollection = Make.Inactive(Spot("JellyBossSpots", room, x, y));
-		trigger.redBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "RedBoss", x + 7f, y - 3.5f);
-		trigger.blueBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "BlueBoss", x + 7f, y - 2f);
-		trigger.greenBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "GreenBoss", x + 7f, y - 0.5f);
+		trigger.redBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "RedBoss", x + 7f, y - 2.6f);
+		trigger.blueBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "BlueBoss", x + 7f, y - 1.4f);
+		trigger.greenBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "GreenBoss", x + 7f, y - 0.2f);
 		trigger.whiteBossJelly = BossJelly(trigger.jellyBossTriggerCollection, bosses, "WhiteBoss", x + 7f, y + 1f);
 		trigger.lightExplosion = JellyLight(room, x - 4f, y + 1f);
 		trigger.jellyBosscollection = bosses.gameObject;

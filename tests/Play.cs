@@ -11,10 +11,19 @@ public class Play
 
 	public static string Repeat(string commands, int times) { return string.Concat(Enumerable.Repeat(commands, times)); }
 
-	// The plant boss's fight: a jump shot left at a plant's height, and shots right at the pod.
-	public static string PlantShot(int frames) { return "hold left 1\nhold z 1\nwait " + frames + "\nhold x 1\nwait 80\n"; }
+	// The plant boss's fight, from behind its wall: a jump shot left at a plant's height (after a wait that lets
+	// the plants' shots go by), and shots right at the pod.
+	public static string PlantShot(int wait, int frames) { return (wait > 0 ? "wait " + wait + "\n" : "") + "hold left 1\nhold z 1\nwait " + frames + "\nhold x 1\nwait 80\n"; }
 
 	public static readonly string PodShots = "hold right 1\n" + Repeat("hold x 1\nwait 30\n", 3) + "hold x 1\nwait 100\n";
+
+	public static readonly string PlantFight = PlantShot(4, 12) + PodShots + PlantShot(0, 18) + PodShots + PlantShot(16, 24) + PodShots;
+
+	// From the plant boss room's door over its wall, into the fight.
+	public const string OverTheWall = "hold right 60\nhold z 1\nhold right 60\n";
+
+	// A fight played against the fixed seed and kept as a script (tests/scripts/NAME.txt).
+	public static string Script(string name) { return System.IO.File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", name + ".txt")); }
 
 	public readonly string Output;
 	public readonly string Folder;

@@ -57,10 +57,15 @@ public class RuleTests
 		Assert.Contains("BadBottomText: Nowhere you know, | little mage.", play.Last);
 	}
 
+	// The plant boss's fight up to its last plant's death, the pod left open.
+	static readonly string PlantsDead = Play.PlantShot(4, 12) + Play.PodShots + Play.PlantShot(0, 18) + Play.PodShots + Play.PlantShot(16, 24);
+
 	[Fact]
 	public void BossLiquidTakesAHeartEveryTwoSecondsThenKills()
 	{
-		Play play = Play.From(Play.Slot("ROOM_A14_PLANTBOSS", "PLANT_ENTRY"), "hold right 150\nwait 125\nshow\nwait 125\nshow\nwait 125\nwait 400\nshow");
+		// The plants dead first, so that only the liquid takes hearts.
+		Play play = Play.From(Play.Slot("ROOM_A14_PLANTBOSS", "PLANT_ENTRY", "JUMP1 WAND1"), Play.OverTheWall + "tap SpeedUp 100\nhold left 20\n" + PlantsDead
+			+ "hold right 75\nwait 125\nshow\nwait 125\nshow\nwait 125\nwait 400\nshow");
 		Assert.Contains("PlayerHeart2: <3", play.Screens[0]);
 		Assert.DoesNotContain("PlayerHeart3", play.Screens[0]);
 		Assert.DoesNotContain("PlayerHeart2", play.Screens[1]);
@@ -73,8 +78,8 @@ public class RuleTests
 	{
 		string folder = Play.NewFolder();
 		File.WriteAllText(Path.Combine(folder, "SaveFile_Alpha.txt"), "ChallengeModeUnlocked:True\nStart_AchievementList\nEnd_AchievementList");
-		Play play = Play.Run("wait 480\ntap Challenge\nwait 160\n" + Play.PlantShot(13) + Play.PodShots + Play.PlantShot(27) + Play.PodShots + Play.PlantShot(45)
-			+ "hold right 60\nwait 130\nhold left 60\n" + Play.PodShots + "tap SpeedUp 300\nwait 30\ntap Popup\nwait 30\nshow", folder);
+		Play play = Play.Run("wait 480\ntap Challenge\nwait 60\nhold left 20\nwait 80\n" + PlantsDead
+			+ "hold right 75\nwait 130\nhold left 80\n" + Play.PodShots + "tap SpeedUp 300\nwait 30\ntap Popup\nwait 30\nshow", folder);
 		Assert.Contains("room ROOM_A23_SLIMEBOSSFIGHT", play.Last);
 		Assert.Contains("PlayerHeart2: <3", play.Last);
 		Assert.DoesNotContain("PlayerHeart3", play.Last);
