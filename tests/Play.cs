@@ -17,7 +17,10 @@ public class Play
 
 	public static readonly string PodShots = "hold right 1\n" + Repeat("hold x 1\nwait 30\n", 3) + "hold x 1\nwait 100\n";
 
-	public static readonly string PlantFight = PlantShot(4, 12) + PodShots + PlantShot(0, 18) + PodShots + PlantShot(16, 24) + PodShots;
+	// Up to the last plant's death, the pod left open; then the fight's last shots at the pod.
+	public static readonly string PlantsDead = PlantShot(4, 12) + PodShots + PlantShot(0, 18) + PodShots + PlantShot(16, 24);
+
+	public static readonly string PlantFight = PlantsDead + PodShots;
 
 	// From the plant boss room's door over its wall, into the fight.
 	public const string OverTheWall = "hold right 60\nhold z 1\nhold right 60\n";

@@ -57,14 +57,11 @@ public class RuleTests
 		Assert.Contains("BadBottomText: Nowhere you know, | little mage.", play.Last);
 	}
 
-	// The plant boss's fight up to its last plant's death, the pod left open.
-	static readonly string PlantsDead = Play.PlantShot(4, 12) + Play.PodShots + Play.PlantShot(0, 18) + Play.PodShots + Play.PlantShot(16, 24);
-
 	[Fact]
 	public void BossLiquidTakesAHeartEveryTwoSecondsThenKills()
 	{
 		// The plants dead first, so that only the liquid takes hearts.
-		Play play = Play.From(Play.Slot("ROOM_A14_PLANTBOSS", "PLANT_ENTRY", "JUMP1 WAND1"), Play.OverTheWall + "tap SpeedUp 100\nhold left 20\n" + PlantsDead
+		Play play = Play.From(Play.Slot("ROOM_A14_PLANTBOSS", "PLANT_ENTRY", "JUMP1 WAND1"), Play.OverTheWall + "tap SpeedUp 100\nhold left 20\n" + Play.PlantsDead
 			+ "hold right 75\nwait 125\nshow\nwait 125\nshow\nwait 125\nwait 400\nshow");
 		Assert.Contains("PlayerHeart2: <3", play.Screens[0]);
 		Assert.DoesNotContain("PlayerHeart3", play.Screens[0]);
@@ -78,7 +75,7 @@ public class RuleTests
 	{
 		string folder = Play.NewFolder();
 		File.WriteAllText(Path.Combine(folder, "SaveFile_Alpha.txt"), "ChallengeModeUnlocked:True\nStart_AchievementList\nEnd_AchievementList");
-		Play play = Play.Run("wait 480\ntap Challenge\nwait 60\nhold left 20\nwait 80\n" + PlantsDead
+		Play play = Play.Run("wait 480\ntap Challenge\nwait 60\nhold left 20\nwait 80\n" + Play.PlantsDead
 			+ "hold right 75\nwait 130\nhold left 80\n" + Play.PodShots + "tap SpeedUp 300\nwait 30\ntap Popup\nwait 30\nshow", folder);
 		Assert.Contains("room ROOM_A23_SLIMEBOSSFIGHT", play.Last);
 		Assert.Contains("PlayerHeart2: <3", play.Last);
