@@ -64,6 +64,9 @@ public static class Program
 			case "show":
 				Show();
 				break;
+			case "sleep":
+				System.Threading.Thread.Sleep(Count(words, 1, 1));
+				break;
 			default:
 				Console.WriteLine("unknown command: " + string.Join(" ", words));
 				break;

@@ -292,7 +292,7 @@ public static partial class Rooms
 		Jelly_KillOnContact kill = red.gameObject.AddComponent<Jelly_KillOnContact>();
 		kill.deathParticles = red.deathParticles;
 		kill.mySprite = red.mySprite.gameObject;
-		Make.Brick(room, x - 3f, y, 0.5f, 10f);
+		Make.Brick(room, x - 3f, y - 3f, 0.5f, 2f);
 
 		Spot("START_FALLING", room, x - 1.5f, y - 3.5f);
 		Fall_Enemy fall = Make.Add<Fall_Enemy>("FallEnemy", room, x + 2f, y + 3f, 0.6f, 7f);

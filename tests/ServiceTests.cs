@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -39,6 +41,17 @@ public class ServiceTests
 	public void OfflineNoAdsShowAndRoomsKeepTheWholeScreen()
 	{
 		Assert.Contains("height 1\n", Play.From(Play.Slot("ROOM_A2", "START_SLIMES"), "show").Last);
+		// A check that gets no answer (a page that never replies) holds up no frame while it waits.
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		try
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			string page = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
+			Assert.Contains("height 1\n", Play.From(Play.Slot("ROOM_A2", "START_SLIMES"), "wait 1200\nshow", null, page).Last);
+			Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60));
+		}
+		finally { silent.Stop(); }
 	}
 
 	[Fact]
@@ -57,7 +70,7 @@ public class ServiceTests
 	}
 }
 
-// In this process, on the stand-in: the analytics and garbage collection parts, as GAME_DATA holds them.
+// In this process, on the stand-in: the analytics and garbage collection parts, as GAME_DATA holds them, and a spinning slime.
 public class InProcessTests
 {
 	[Fact]
@@ -77,5 +90,21 @@ public class InProcessTests
 		int before = GC.CollectionCount(2);
 		for (int i = 0; i < 10; i++) Host.Frame();
 		Assert.True(GC.CollectionCount(2) - before >= 4);
+	}
+
+	[Fact]
+	public void ASpinningSlimeKeepsToItsDepth()
+	{
+		foreach (GameObject old in Host.SceneObjects) if (old.name == "GAME_DATA") UnityEngine.Object.Destroy(old);
+		Host.Frame();
+		new GameObject("GAME_DATA").AddComponent<Game_Data>().enabled = false;
+		Slime_Patrol_Script slime = new GameObject("WhiteSlime").AddComponent<Slime_Patrol_Script>();
+		slime.mySprite = new GameObject("SlimeSprite").AddComponent<PackedSprite>();
+		slime.transform.position = new Vector3(0, 0, 2);
+		slime.SetDirectionToSpin(new Vector3(3, 0, 2));
+		slime.SetSpinning();
+		for (int i = 0; i < 60; i++) Host.Frame();
+		Assert.Equal(2f, slime.transform.position.z);
+		Assert.True(slime.transform.position.x > 1f);
 	}
 }

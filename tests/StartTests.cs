@@ -47,6 +47,8 @@ public class StartTests
 		Assert.Contains("camera (300.0, 0.0, -10.0)", play.Last);
 		Assert.Contains("CurrentRoom:ROOM_A2\nCurrentDoor:DOOR_TO_A1", play.File("SaveFile0.txt"));
 		Assert.Contains("Start_RoomsVisited\nROOM_A1\nROOM_A2\nEnd_RoomsVisited", play.File("SaveFile0.txt"));
+		// In ROOM_A3 the way on to its door is open: the wall after the jellies is low enough to jump.
+		Assert.Contains("player (396.3, -3.5", Play.From(Play.Slot("ROOM_A3", "START_FALLING", "JUMP1"), "hold left 10\nhold z 1\nhold left 40\nwait 90").Last);
 	}
 
 	[Fact]

@@ -114,13 +114,13 @@ public class MovingPlatform : MonoBehaviour {
 	void OnDrawGizmos() {
         if (this.parentRoom == null)
         {
-            if (this.gameObject.transform.parent.gameObject == null)
+            if (this.gameObject.transform.parent == null)
                 return;
             GameObject b = this.gameObject.transform.parent.gameObject;
             
             while (!b.name.Contains("ROOM"))
             {
-                if (b.transform.parent.gameObject == null)
+                if (b.transform.parent == null)
                     return;
                 b = b.transform.parent.gameObject;
             }

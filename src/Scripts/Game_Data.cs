@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 public class Game_Data : MonoBehaviour 
@@ -14,6 +15,7 @@ public class Game_Data : MonoBehaviour
 	[HideInInspector]
 	public Camera InterfaceCamera;
 	private bool hasCurrentConnection;
+	private bool checkingConnection;
 	private bool hasBeenSetup_Ads;
 	private bool showAds = true;
 	private float timeSinceLastAttempt = 10000;
@@ -183,7 +185,7 @@ public class Game_Data : MonoBehaviour
 			}
 			else if (thisTouch.phase == TouchPhase.Moved)
 			{
-				if (!touchDic.ContainsKey(thisTouch.fingerId))
+				if (!touchDic.ContainsKey(thisTouch.fingerId) || touchDic[thisTouch.fingerId].Key == null)
 					continue;
 					
 				Ray ray = touchDic[thisTouch.fingerId].Value.ScreenPointToRay(thisTouch.position);
@@ -411,14 +413,15 @@ public class Game_Data : MonoBehaviour
 		{	
 			pauseMenu.SetActive(true);
 			pauseMenu.renderer.sharedMaterial.color = new Color(1, 1, 1, 0);
+			hidePauseMenu = false;
+			showPauseMenu = true;
 		}
-		
-		showPauseMenu = true;
 	}
 	
 	public void ClosePauseMenu()
 	{
 		popupOnScreen = false;
+		showPauseMenu = false;
 		hidePauseMenu = true;
 		pauseMenu.SetActive(false);
 	}
@@ -928,9 +931,10 @@ public class Game_Data : MonoBehaviour
 			{
 				timeSinceLastAttempt = 0;
 			
-				if (!hasCurrentConnection)
+				if (!hasCurrentConnection && !checkingConnection)
 				{
-					hasCurrentConnection = HasConnection();
+					checkingConnection = true;
+					ThreadPool.QueueUserWorkItem(state => { hasCurrentConnection = HasConnection(); checkingConnection = false; });
 				}
 			
 				if (hasCurrentConnection)

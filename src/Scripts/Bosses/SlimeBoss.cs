@@ -212,12 +212,12 @@ public class SlimeBoss : MonoBehaviour
                     }
                     else
                     {
-                        gameData.DataRecord("ChallengeSpider_Killed");
+                        gameData.DataRecord("ChallengeSlime_Killed");
                         myLight.NextLocation("ROOM_A26_BOSSROOM_SPIDER", "ChallengeStart");
                     }
                     if (achievement_Complete)
                     {
-                        gameData.DataRecord("Achievement_SpiderBoss");
+                        gameData.DataRecord("Achievement_SlimeBoss");
                         AchievementManager.GetAchievement(AchID.Achievement_SlimeBoss);
                         gameData.textFactory.ClearAfterCurrent();
                         gameData.CreatePopup("Defeated the Slime Boss without him healing!\nAchievement Unlocked!", "Achievement_SlimeBoss");

@@ -112,10 +112,13 @@ public class Room_To_Room : MonoBehaviour
 				Gizmos.color = Color.white;
 			} else {
 				myColor = 0;
+				Gizmos.color = Color.red;
 			}
 			
 			
-			Gizmos.DrawLine (mySprite.transform.position, TeleportLocation.GetComponent<Room_To_Room>().GetSpawnPoint());
+			if(mySprite != null){
+				Gizmos.DrawLine (mySprite.transform.position, TeleportLocation.GetComponent<Room_To_Room>().GetSpawnPoint());
+			}
 			
 			if(lastDir != spawnDirection && mySprite != null){
 				lastDir = spawnDirection;
@@ -154,8 +157,11 @@ public class Room_To_Room : MonoBehaviour
 				Gizmos.color = Color.white;
 			} else {
 				myColor = 0;
+				Gizmos.color = Color.red;
 			}
-			Gizmos.DrawLine (mySprite.transform.position, TeleportLocationAlternative.GetComponent<Boss_Room_To_Room>().GetSpawnPoint());
+			if(mySprite != null){
+				Gizmos.DrawLine (mySprite.transform.position, TeleportLocationAlternative.GetComponent<Boss_Room_To_Room>().GetSpawnPoint());
+			}
 			
 			if(lastDir != spawnDirection && mySprite != null){
 				lastDir = spawnDirection;

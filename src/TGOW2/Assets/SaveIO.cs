@@ -259,7 +259,7 @@ public class SaveIO : MonoBehaviour
 			int theTotal = 0;
 			int roomsAmount = (roomsVisited.Count / 5); //visit 250 rooms for 50%
 			if (roomsAmount > 50) {
-				theTotal += 10;
+				theTotal += 50;
 			} else {
 				theTotal += roomsAmount;
 			}

@@ -197,7 +197,7 @@ public class JellyBoss : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider collider){
 		//If im hit
-		if(collider.gameObject.tag == "Fireball"){
+		if(collider.gameObject.tag == "Fireball" && !isDead){
 			//reduce heart count
 			myHearts.MinusHealth();
 			//Destroy fireball

@@ -142,7 +142,7 @@ public class Slime_Patrol_Script : MonoBehaviour
     {
         SpinDirection = spinDir - gameObject.transform.position;
         SpinDirection.Normalize();
-        SpinDirection.z = gameObject.transform.position.z;
+        SpinDirection.z = 0;
     }
 
 	void Update()

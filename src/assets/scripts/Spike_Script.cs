@@ -17,7 +17,9 @@ public class Spike_Script : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	 	
+		if(damageTimeout>0){
+			damageTimeout-=gameData.GetDelta();
+		}
 	}
 	
 	void OnTriggerEnter(Collider collider){
@@ -32,7 +34,6 @@ public class Spike_Script : MonoBehaviour {
 			}
 			
 			if(damageTimeout>0){
-				damageTimeout-=gameData.GetDelta();
 				return;
 			}
 			damageTimeout = baseDamageTimeout;

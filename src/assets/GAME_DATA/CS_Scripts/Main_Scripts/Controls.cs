@@ -908,6 +908,10 @@ public class Controls : MonoBehaviour
 			{
 				waterLevelOffsetUp = true;
 			}
+			else
+			{
+				waterLevelOffsetUp = false;
+			}
 			
 			if (waterLevelOffsetUp)
 			{
