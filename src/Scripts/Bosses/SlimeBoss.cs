@@ -133,10 +133,11 @@ public class SlimeBoss : MonoBehaviour
             }
         }
         int nextShot = lastShot;
-        while (nextShot == lastShot)
+        while (nextShot == lastShot && slimeShootLocations.Length > 1)
         {
             nextShot = Random.Range(0, slimeShootLocations.Length);
         }
+        lastShot = nextShot;
         spitEnemy.transform.parent = slimeCollection.transform;
         spitEnemy.GetComponent<Slime_Patrol_Script>().SetDirectionToSpin(mouthPosConst + slimeShootLocations[nextShot]);
         spitEnemy.GetComponent<Slime_Patrol_Script>().SetSpinning();
