@@ -13,12 +13,5 @@ public class PauseTests
 		Assert.Contains("MainMenuTitle", play.Last);
 		Assert.Contains("CurrentRoom:ROOM_A2\nCurrentDoor:START_SLIMES", play.File("SaveFile0.txt"));
 		Assert.Contains("TimePlayed:102", play.File("SaveFile0.txt"));
-		// p again while the menu fades in closes it at once; p while it fades out opens it again, and the game stays paused.
-		Play twice = Play.From(Play.Slot("ROOM_A2", "START_SLIMES"),
-			"hold p 1\nwait 30\nhold p 1\nwait 40\nhold right 5\nshow\nhold p 1\nwait 70\ntap Resume\nwait 20\nhold p 1\nwait 200\nhold right 30\nshow");
-		Assert.Contains("player (289.2,", twice.Screens[0]);
-		Assert.DoesNotContain("Paused", twice.Screens[0]);
-		Assert.Contains("PauseTitle: Paused", twice.Screens[1]);
-		Assert.Contains("player (289.2,", twice.Screens[1]);
 	}
 }

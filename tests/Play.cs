@@ -85,7 +85,7 @@ public class Play
 		string folder = NewFolder();
 		System.IO.File.WriteAllText(Path.Combine(folder, "SaveFile0.txt"), save);
 		if (alpha != null) System.IO.File.WriteAllText(Path.Combine(folder, "SaveFile_Alpha.txt"), alpha);
-		// A connection check is given a second of real time to be answered, as the splash gives it.
-		return Run((connectionCheck != null ? "wait 1\nsleep 1000\n" : "") + Start + script, folder, connectionCheck);
+		// A connection check is given two seconds of real time to be answered, as the splash gives it.
+		return Run((connectionCheck != null ? "wait 1\nsleep 2000\n" : "") + Start + script, folder, connectionCheck);
 	}
 }
