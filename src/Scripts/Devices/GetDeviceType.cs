@@ -41,12 +41,12 @@ public class GetDeviceType : MonoBehaviour
 	}
 
 	static bool isPhone(){
-		int phoneRot1 = 1;
-		int tabletRot1 = 2;
-		int phoneRot2 = 0;
-		int tabletRot2 = 2;
-		int phoneRot3 = 3;
-		int phoneRot4 = 1;
+		int orientationPortrait = 1;
+		int orientationLandscape = 2;
+		int rotation0 = 0;
+		int rotation180 = 2;
+		int rotation270 = 3;
+		int rotation90 = 1;
 		
 		using(AndroidJavaObject activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")){
 			AndroidJavaObject wm = activity.Call<AndroidJavaObject> ("getSystemService", "window");
@@ -55,9 +55,9 @@ public class GetDeviceType : MonoBehaviour
 			int rotation = wm.Call<AndroidJavaObject>("getDefaultDisplay").Call<int>("getRotation");
 			int orientation = config.Get<int>("orientation");
 			
-			if((rotation == phoneRot2 || rotation ==  tabletRot2) && orientation == tabletRot1){
+			if((rotation == rotation0 || rotation ==  rotation180) && orientation == orientationLandscape){
 				return false;
-			} else if((rotation == phoneRot4 || rotation == phoneRot3) && orientation == phoneRot1){
+			} else if((rotation == rotation90 || rotation == rotation270) && orientation == orientationPortrait){
 				return false;
 			} else {
 				return true;
