@@ -116,15 +116,15 @@ public class MovingPlatform : MonoBehaviour {
         {
             if (this.gameObject.transform.parent == null)
                 return;
-            GameObject b = this.gameObject.transform.parent.gameObject;
+            GameObject parentObj = this.gameObject.transform.parent.gameObject;
             
-            while (!b.name.Contains("ROOM"))
+            while (!parentObj.name.Contains("ROOM"))
             {
-                if (b.transform.parent == null)
+                if (parentObj.transform.parent == null)
                     return;
-                b = b.transform.parent.gameObject;
+                parentObj = parentObj.transform.parent.gameObject;
             }
-            this.parentRoom = b;
+            this.parentRoom = parentObj;
         }
 
         if (setDifferentSpot)

@@ -28,15 +28,15 @@ public class OutsideBounds : MonoBehaviour
 	{
         if (timeSinceStarted < 1)
             return;
-		string text = collider.gameObject.name.Replace("(Clone)", string.Empty).ToLower();
-        if (text.Contains("bullet") || text.Contains("fire") || text.Contains("barrier") || text.Contains("platform"))
+		string objectName = collider.gameObject.name.Replace("(Clone)", string.Empty).ToLower();
+        if (objectName.Contains("bullet") || objectName.Contains("fire") || objectName.Contains("barrier") || objectName.Contains("platform"))
         {
             GameObject.Destroy(collider.gameObject);
             return;
         }
-        print(text + ":" + collider.gameObject.transform.position);
-		this.gameData.DataRecord("OutOfBounds_" + gameData.thePlayer.currentRoom.name.Replace("(Clone)", string.Empty) + "_" + text);
-        if (text.Equals("player"))
+        print(objectName + ":" + collider.gameObject.transform.position);
+		this.gameData.DataRecord("OutOfBounds_" + gameData.thePlayer.currentRoom.name.Replace("(Clone)", string.Empty) + "_" + objectName);
+        if (objectName.Equals("player"))
         {
             gameData.thePlayer.PlayerDied_NoLoss();
         }

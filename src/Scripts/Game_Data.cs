@@ -391,11 +391,11 @@ public class Game_Data : MonoBehaviour
 		if (Application.isEditor)
 			return;
 
-		var test = new CountlyEvent();
-		test.Key = name;
-		test.Count = 1;
+		var countlyEvent = new CountlyEvent();
+		countlyEvent.Key = name;
+		countlyEvent.Count = 1;
 		
-		Countly.Instance.PostEvent(test);
+		Countly.Instance.PostEvent(countlyEvent);
 	}
 	
 	public void OpenPauseMenu()
@@ -957,9 +957,9 @@ public class Game_Data : MonoBehaviour
 		{
 			if (pauseMenu.renderer.sharedMaterial.color.a < 1)
 			{
-				Color x = pauseMenu.renderer.sharedMaterial.color;
-				x.a += ((255 * GetCoreDelta()) / 255);
-				pauseMenu.renderer.sharedMaterial.color = x;
+				Color menuColor = pauseMenu.renderer.sharedMaterial.color;
+				menuColor.a += ((255 * GetCoreDelta()) / 255);
+				pauseMenu.renderer.sharedMaterial.color = menuColor;
 			}
 			else
 				showPauseMenu = false;
@@ -968,9 +968,9 @@ public class Game_Data : MonoBehaviour
 		{
 			if (pauseMenu.renderer.sharedMaterial.color.a > 0)
 			{
-				Color x = pauseMenu.renderer.sharedMaterial.color;
-				x.a -= ((255 * GetCoreDelta()) / 255);
-				pauseMenu.renderer.sharedMaterial.color = x;
+				Color menuColor = pauseMenu.renderer.sharedMaterial.color;
+				menuColor.a -= ((255 * GetCoreDelta()) / 255);
+				pauseMenu.renderer.sharedMaterial.color = menuColor;
 			}
 			else
 			{

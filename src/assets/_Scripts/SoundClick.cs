@@ -27,7 +27,7 @@ public class SoundClick : MonoBehaviour {
 	}
  
     //Toggles the sound and the tick/cross sprites.
-    private void ButtonTouched(bool g)
+    private void ButtonTouched(bool touched)
     {
         soundOn = !soundOn; //On touch up, switch state
         if (soundOn) {

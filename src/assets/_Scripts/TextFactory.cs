@@ -141,54 +141,54 @@ public class TextFactory : MonoBehaviour
     {
         string text = gameData.fileIO.GetData(FileName);
 
-        string[] temp = text.Split("\n"[0]);
+        string[] lines = text.Split("\n"[0]);
 
         textList = new Dictionary<string, TextClass>();
 
-		for (int i = 0; i + 9 < temp.Length; i += 10) {
+		for (int i = 0; i + 9 < lines.Length; i += 10) {
 
-			TextClass test;
-			test = new TextClass ();
+			TextClass newText;
+			newText = new TextClass ();
 			
 			//Get the first speaker
-			test.goodWizardFirst = temp [i + 1].ToLower () == "true";
+			newText.goodWizardFirst = lines [i + 1].ToLower () == "true";
 			
 			//Get the second speaker
-			test.goodWizardSecond = temp [i + 2].ToLower () == "true";
+			newText.goodWizardSecond = lines [i + 2].ToLower () == "true";
 			
 			//Get the top text
-			test.topText = temp [i + 3];
-			if (test.topText == "null") {
-				test.topText = string.Empty;
+			newText.topText = lines [i + 3];
+			if (newText.topText == "null") {
+				newText.topText = string.Empty;
 			}
 			//Get the bottom text
-			test.bottomText = temp [i + 4];
-			if (test.bottomText == "null") {
-				test.bottomText = string.Empty;
+			newText.bottomText = lines [i + 4];
+			if (newText.bottomText == "null") {
+				newText.bottomText = string.Empty;
 			} 
 			//Get the after action text
-			test.afterActionText = temp [i + 5].ToString ().ToUpper ();
-			if (test.afterActionText == "NULL") {
-				test.afterActionText = string.Empty;
+			newText.afterActionText = lines [i + 5].ToString ().ToUpper ();
+			if (newText.afterActionText == "NULL") {
+				newText.afterActionText = string.Empty;
 			}
 
 			//Get the freeze char
-			test.freezeCharacter = temp [i + 6].ToLower () == "true";
+			newText.freezeCharacter = lines [i + 6].ToLower () == "true";
 			
 			//Get the shocker char
-			test.shockCharacter = temp [i + 7].ToLower () == "true";
+			newText.shockCharacter = lines [i + 7].ToLower () == "true";
 
             //Get repeatable
-            test.repeatable = temp[i + 8].ToLower() == "true";
+            newText.repeatable = lines[i + 8].ToLower() == "true";
 
             //Get cancel trigger repeatable
-            test.cancelIfInQueue = temp[i + 9].ToLower() == "true";
+            newText.cancelIfInQueue = lines[i + 9].ToLower() == "true";
 
 			//Get the name
-			test.name = temp [i].ToString ().ToUpper ();
+			newText.name = lines [i].ToString ().ToUpper ();
 			
 			
-			textList.Add (temp [i].ToString ().ToUpper (), test);
+			textList.Add (lines [i].ToString ().ToUpper (), newText);
 		}
 
         loadedText = true;
@@ -264,10 +264,10 @@ public class TextFactory : MonoBehaviour
         }
 
         //Check the rest of the story list to see if this text already exists
-        foreach (TextClass textT in textToDo)
+        foreach (TextClass queuedText in textToDo)
         {
             //Don't allow duplicates
-            if (textT.name == textName)
+            if (queuedText.name == textName)
                 return;
         }
 

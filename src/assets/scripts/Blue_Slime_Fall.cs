@@ -18,28 +18,28 @@ public class Blue_Slime_Fall : MonoBehaviour
 		if(gameObject.GetComponent<Slime_Patrol_Script>().IsSpinning() || falling)
 			return;
 		
-		RaycastHit hit;
+		RaycastHit playerHit;
 		
-		RaycastHit hit2;
+		RaycastHit stopHit;
 		
 		if
 		(
 		 Physics.Raycast(gameObject.transform.position, 
-						new Vector3(0,-1,0),out hit,100, 
+						new Vector3(0,-1,0),out playerHit,100, 
 						1 << LayerMask.NameToLayer("Player")
 						 )
 
 		 &&  Physics.Raycast(gameObject.transform.position, 
-						new Vector3(0,-1,0),out hit2,100, 
+						new Vector3(0,-1,0),out stopHit,100, 
 						1 << LayerMask.NameToLayer("Physics_Stop")
 						 )
 
-		 && hit.distance<hit2.distance)
+		 && playerHit.distance<stopHit.distance)
 		{
 			falling = true;	
 			gameObject.transform.eulerAngles = new Vector3(0,0,0);
 			
-			gameObject.GetComponent<Slime_Patrol_Script>().SetDirectionToSpin(hit.point);
+			gameObject.GetComponent<Slime_Patrol_Script>().SetDirectionToSpin(playerHit.point);
 			
 			gameObject.GetComponent<Slime_Patrol_Script>().SetSpinning();
 		}

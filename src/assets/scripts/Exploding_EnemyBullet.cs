@@ -35,8 +35,8 @@ public class Exploding_EnemyBullet : MonoBehaviour
         if(collision.gameObject.tag == "Player")
         {
             collision.gameObject.GetComponent<Controls>().PlayerDied();
-            Vector3 temp = (gameObject.transform.position - collision.gameObject.transform.position);
-            collision.gameObject.rigidbody.velocity = -temp * throwbackSpeed;
+            Vector3 dir = (gameObject.transform.position - collision.gameObject.transform.position);
+            collision.gameObject.rigidbody.velocity = -dir * throwbackSpeed;
         }
         if(collision.gameObject.tag == "Player" || collision.gameObject.tag == "Brick")
         {

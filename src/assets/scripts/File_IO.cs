@@ -42,7 +42,7 @@ public class File_IO : MonoBehaviour {
 		
 		
 		
-		StreamReader temp = null;
+		StreamReader reader = null;
 		
 		string theData = string.Empty;
 		
@@ -73,8 +73,8 @@ public class File_IO : MonoBehaviour {
 					return string.Empty;
 				}
 			
-		        temp= new StreamReader(path + filename);
-		        fileContents = temp.ReadToEnd();
+		        reader= new StreamReader(path + filename);
+		        fileContents = reader.ReadToEnd();
 			}
 		}else{
 			fileContents = storyFile.text;
@@ -103,7 +103,7 @@ public class File_IO : MonoBehaviour {
 		}
 		
 		if(filename!="Story.txt"){
-			if(temp!=null)temp.Close();
+			if(reader!=null)reader.Close();
 		}
 		
 		fileData[filename]=theData;

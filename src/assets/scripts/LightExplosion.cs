@@ -81,9 +81,9 @@ public class LightExplosion : MonoBehaviour {
 				return;
 			}
 			//Keep growing
-			foreach(GameObject a in lightList){
-				a.transform.localScale += new Vector3(speed*gameData.GetCoreDelta(), speed*gameData.GetCoreDelta(), 0);
-				if(a.transform.localScale.x >= maxSize){
+			foreach(GameObject circle in lightList){
+				circle.transform.localScale += new Vector3(speed*gameData.GetCoreDelta(), speed*gameData.GetCoreDelta(), 0);
+				if(circle.transform.localScale.x >= maxSize){
 					respawnPlayer = true;
 				}	
 			}

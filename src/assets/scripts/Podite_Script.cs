@@ -61,10 +61,10 @@ public class Podite_Script : MonoBehaviour
 		float tarX = -sleepTarget.x;
 		float tarY = -sleepTarget.y;
 		float rotateAngle = Mathf.Atan2(tarY, tarX);
-		float angleBaby = ((rotateAngle * 180) / Mathf.PI) + angleModifier;
+		float angleDegrees = ((rotateAngle * 180) / Mathf.PI) + angleModifier;
 		
-		gameObject.transform.eulerAngles = new Vector3(0,0,angleBaby);
-		lastRotate = angleBaby;
+		gameObject.transform.eulerAngles = new Vector3(0,0,angleDegrees);
+		lastRotate = angleDegrees;
 		
 		myHearts.Reset();
 		SetCanShoot(false);
@@ -247,23 +247,23 @@ public class Podite_Script : MonoBehaviour
 		}
 		
 		float rotateAngle = Mathf.Atan2(tarY, tarX);
-		float angleBaby = ((rotateAngle * 180) / Mathf.PI) + angleModifier;		
+		float angleDegrees = ((rotateAngle * 180) / Mathf.PI) + angleModifier;		
 		
-		if(Mathf.Abs(angleBaby - lastRotate)<180)
+		if(Mathf.Abs(angleDegrees - lastRotate)<180)
 		{
-			if(angleBaby > lastRotate+speed)
+			if(angleDegrees > lastRotate+speed)
 			{
-				angleBaby = lastRotate+speed;
+				angleDegrees = lastRotate+speed;
 			}
-			if(angleBaby < lastRotate-speed)
+			if(angleDegrees < lastRotate-speed)
 			{
-				angleBaby = lastRotate-speed;
+				angleDegrees = lastRotate-speed;
 			}
 		}
 	
-		lastRotate = angleBaby;
+		lastRotate = angleDegrees;
 		
-		gameObject.transform.eulerAngles = new Vector3(0,0,angleBaby);
+		gameObject.transform.eulerAngles = new Vector3(0,0,angleDegrees);
 		
 		if(!canShoot)	
 			return;

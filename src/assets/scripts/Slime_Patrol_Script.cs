@@ -38,8 +38,8 @@ public class Slime_Patrol_Script : MonoBehaviour
     public void SetClockwise(bool clock)
     {
         clockwise = clock;
-        float tempRot = clockwise ? Mathf.Abs(gameObject.transform.localScale.x) : -Mathf.Abs(gameObject.transform.localScale.x);
-        gameObject.transform.localScale = new Vector3(tempRot, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
+        float scaleX = clockwise ? Mathf.Abs(gameObject.transform.localScale.x) : -Mathf.Abs(gameObject.transform.localScale.x);
+        gameObject.transform.localScale = new Vector3(scaleX, gameObject.transform.localScale.y, gameObject.transform.localScale.z);
     }
 
     public void DestroySlime()

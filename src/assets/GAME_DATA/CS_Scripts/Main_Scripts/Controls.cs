@@ -386,11 +386,11 @@ public class Controls : MonoBehaviour
 		
 		if (theInterface == null)
 		{
-			GameObject TheInterface = GameObject.Find("Interface(Clone)");
+			GameObject interfaceObject = GameObject.Find("Interface(Clone)");
 			
-			if (TheInterface)
+			if (interfaceObject)
 			{
-				theInterface = TheInterface.GetComponent<TheInterface>();
+				theInterface = interfaceObject.GetComponent<TheInterface>();
 			}
 		}
 		
