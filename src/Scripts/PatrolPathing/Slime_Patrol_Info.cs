@@ -28,7 +28,7 @@ public class Slime_Patrol_Info : MonoBehaviour
     {
         if (theObject.GetComponent<Slime_Patrol_Script>().clockwise == clockwise)
         {
-            if (theObject.GetComponent("White_Slime_Fall") as White_Slime_Fall != null)
+            if (theObject.GetComponent("White_Slime_Fall") != null)
             {
                 if (theObject.GetComponent<White_Slime_Fall>().falling)
                 {

@@ -583,11 +583,11 @@ public class TextFactory : MonoBehaviour
                         }
                         else if (currentShock)
                         {
-                            myFinishTime = (((float)waitTime_WordsPerMin / 60f) * wordThisRound) / 8;
+                            myFinishTime = ((waitTime_WordsPerMin / 60f) * wordThisRound) / 8;
                         }
                         else
                         {
-                            myFinishTime = (((float)waitTime_WordsPerMin / 60f) * wordThisRound) / 6;
+                            myFinishTime = ((waitTime_WordsPerMin / 60f) * wordThisRound) / 6;
 
                         }
                     }

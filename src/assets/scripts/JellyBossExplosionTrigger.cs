@@ -32,7 +32,7 @@ public class JellyBossExplosionTrigger : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider collider){
 		//If we hit a jelly, yay!
-		if(collider.gameObject.GetComponent("JellyBounce") as JellyBounce != null){
+		if(collider.gameObject.GetComponent("JellyBounce") != null){
 			myLight.gameObject.SetActive(true);
 			myLight.exploding = true;
 			collider.gameObject.SetActive(false);

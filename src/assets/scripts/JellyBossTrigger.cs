@@ -100,7 +100,7 @@ public class JellyBossTrigger : MonoBehaviour {
 			redJelly.MoveToPosition(gameObject.transform.position,1);
 		}
 		//Or touch the jelly's then activate to the boss.
-		else if(collider.gameObject.GetComponent("JellyBounce") as JellyBounce != null && !moving){
+		else if(collider.gameObject.GetComponent("JellyBounce") != null && !moving){
 			jellyCount++;
 			collider.gameObject.GetComponent<JellyBounce>().AllowedToMove(false); //reduce the collider, cuz we're gonna move the shit..if they have any colliders at all, heh.
 			collider.enabled = false;

@@ -66,7 +66,7 @@ public class JellyBounce : MonoBehaviour {
 		RaycastHit hitIn = default(RaycastHit);
 		if(Physics.Raycast(gameObject.transform.position-new Vector3(0,0,5), movement, out hit, gameObject.transform.localScale.x) || Physics.Raycast(gameObject.transform.position, movement, out hitIn, gameObject.transform.localScale.x)){
 			//Yay, things that aren't triggers, yay, things that kill me, oh noes!
-			if((bool)hitIn.collider && (hitIn.collider.gameObject.GetComponent<StoryTrigger>() != null || hitIn.collider.gameObject.GetComponent<JellyBounce>() != null)){}
+			if(hitIn.collider && (hitIn.collider.gameObject.GetComponent<StoryTrigger>() != null || hitIn.collider.gameObject.GetComponent<JellyBounce>() != null)){}
 			else{
 				forcedMovement = false;
 				//Yepper something hurt me!

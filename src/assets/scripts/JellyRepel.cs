@@ -18,7 +18,7 @@ public class JellyRepel : MonoBehaviour {
 	void OnCollisionEnter(Collision collision){
 		//Knock the player away
 		if(collision.gameObject.tag == "Player"){
-			collision.gameObject.rigidbody.velocity = (Vector3)myKnockback*10;
+			collision.gameObject.rigidbody.velocity = myKnockback*10;
 		}
 	}
 	

@@ -79,13 +79,13 @@ public class Slime_Patrol_Script : MonoBehaviour
 		if (collider.gameObject.tag == "Patrol_Info")
 		{
 			if (collider.gameObject == lastDirectionObject) return;
-            if (gameObject.GetComponent("White_Slime_Fall") as White_Slime_Fall != null && gameObject.GetComponent<White_Slime_Fall>().falling)
+            if (gameObject.GetComponent("White_Slime_Fall") != null && gameObject.GetComponent<White_Slime_Fall>().falling)
             {
                 if(gameObject.GetComponent("LittleSlimeDeath") != null) gameObject.collider.enabled = false;
                 DestroySlime();
                 return;
             }
-            if (gameObject.GetComponent("Blue_Slime_Fall") as Blue_Slime_Fall != null && gameObject.GetComponent<Blue_Slime_Fall>().falling)
+            if (gameObject.GetComponent("Blue_Slime_Fall") != null && gameObject.GetComponent<Blue_Slime_Fall>().falling)
             {
                 DestroySlime();
                 return;

@@ -953,7 +953,7 @@ public class Controls : MonoBehaviour
 			}
 		
 			RaycastHit raycastHit;
-			Vector3 direction = new Vector3((float)gameData.moveDir, 0 , 0);
+			Vector3 direction = new Vector3(gameData.moveDir, 0 , 0);
 			
 			bool blocked = rigidbody.SweepTest(direction, out raycastHit, (new Vector3(movement, 0f, 0f)).magnitude);
 				
