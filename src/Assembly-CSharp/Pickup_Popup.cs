@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 public class Pickup_Popup : MonoBehaviour
 {

@@ -29,7 +29,7 @@ public class InfoBook : MonoBehaviour
 	
 	private void Awake ()
 	{
-		gameData = GameObject.Find ("GAME_DATA").GetComponent<Game_Data> ();;
+		gameData = GameObject.Find ("GAME_DATA").GetComponent<Game_Data> ();
 
 	}
 	
